@@ -15,4 +15,9 @@ public class ButtonExtension : Button, IPointerDownHandler, IPointerUpHandler
         // The click fires only when this 0.1s tween completes, not on release itself.
         GetComponent<RectTransform>().DOScaleX(0.8f, 0.1f).OnComplete(() => base.OnPointerClick(eventData));
     }
+
+    // The event system's own click on release does nothing; OnPointerUp clicks once its tween ends.
+    public override void OnPointerClick(PointerEventData eventData)
+    {
+    }
 }

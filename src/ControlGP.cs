@@ -130,21 +130,29 @@ public class ControlGP : MonoBehaviour
         Instantiate(Shoppanel, GameObject.Find("Canvas").transform);
         PlayerPrefs.SetString("ScreenName", "Shop");
 
-        // Unlike OpenIGM, there is no null check here; if a tagged object is missing, this throws
-        // and the shop event is never logged.
-        foreach (var x in GameObject.FindGameObjectWithTag("MovingItem1").GetComponentsInChildren<SpriteRenderer>())
+        // As in OpenIGM, a tray slot can be empty mid-turn, so each tag is checked before use.
+        if (GameObject.FindWithTag("MovingItem1") != null)
         {
-            x.material.color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
+            foreach (var x in GameObject.FindGameObjectWithTag("MovingItem1").GetComponentsInChildren<SpriteRenderer>())
+            {
+                x.material.color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
+            }
         }
 
-        foreach (var x in GameObject.FindGameObjectWithTag("MovingItem2").GetComponentsInChildren<SpriteRenderer>())
+        if (GameObject.FindWithTag("MovingItem2") != null)
         {
-            x.material.color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
+            foreach (var x in GameObject.FindGameObjectWithTag("MovingItem2").GetComponentsInChildren<SpriteRenderer>())
+            {
+                x.material.color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
+            }
         }
 
-        foreach (var x in GameObject.FindGameObjectWithTag("MovingItem3").GetComponentsInChildren<SpriteRenderer>())
+        if (GameObject.FindWithTag("MovingItem3") != null)
         {
-            x.material.color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
+            foreach (var x in GameObject.FindGameObjectWithTag("MovingItem3").GetComponentsInChildren<SpriteRenderer>())
+            {
+                x.material.color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
+            }
         }
         
         FB.LogAppEvent("open_shop_AP");

@@ -91,10 +91,8 @@ public class ControlLeaderboard : MonoBehaviour {
         if(Application.internetReachability == NetworkReachability.NotReachable)
         {
             
-            // The popup is placed under the object named Canvas; the scale tween on the next line
-            // acts on the assigned ConnPopup object, not on the new copy.
-            Instantiate(ConnPopup,GameObject.Find("Canvas").transform);
-            ConnPopup.transform.DOScale(new Vector3(1f,1f,1f),0.2f);
+            // The popup is placed under the object named Canvas, and the new copy is scaled up.
+            Instantiate(ConnPopup,GameObject.Find("Canvas").transform).transform.DOScale(new Vector3(1f,1f,1f),0.2f);
             // ScreenName in PlayerPrefs records the current screen; each branch here and
             // closeLeaderboard overwrite it.
             PlayerPrefs.SetString("ScreenName","LBMMNoConnect");

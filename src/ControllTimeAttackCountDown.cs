@@ -20,6 +20,8 @@ public class ControllTimeAttackCountDown : MonoBehaviour {
 
 	void Awake () {
 		beginTime = Time.time;
+		DragPrefabsTime.blurItems = 0;
+		DragPrefabsTime.IsClear = false;
 	}
 
 	void FixedUpdate () {

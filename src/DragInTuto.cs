@@ -205,6 +205,8 @@ public class DragInTuto : MonoBehaviour
         // back to the tray.
         if (Input.GetMouseButtonUp(0))
         {
+            remind4ClearX = 0;
+            remind4ClearY = 0;
             if (!HightlightOnboard.IsReplace)
             {
                 // With the flag set, Wait1Second hides the hand and kills the current hint
@@ -838,6 +840,8 @@ public class DragInTuto : MonoBehaviour
             if (LoadDataClassic.checkX[posCheckX] - remind4ClearY == 1)
             {
                 SetDefaultSlotYX(posCheckY, posCheckX);
+                remind4ClearX++;
+                remind4ClearY++;
             }
             else
             {

@@ -389,13 +389,11 @@ public class DragPrefabsSurvival : MonoBehaviour
                     // The lower score bands draw only from the start of listObj: below 1000 the
                     // last 9 prefabs are left out, and below 2000 the last 5. Random.Range with
                     // int arguments excludes its upper bound, so Count itself is never returned.
-                    // Note that this band test reads SurvivalScore, while the points are added to
-                    // ClassicScore.
-                    if (LoadDataClassic.SurvivalScore < 1000)
+                    if (LoadDataClassic.ClassicScore < 1000)
                     {
                         objAddnew = listObj[UnityEngine.Random.Range(0, listObj.Count - 9)];
                     }
-                    else if (LoadDataClassic.SurvivalScore < 2000)
+                    else if (LoadDataClassic.ClassicScore < 2000)
                     {
                         objAddnew = listObj[UnityEngine.Random.Range(0, listObj.Count - 5)];
                     }
@@ -532,9 +530,8 @@ public class DragPrefabsSurvival : MonoBehaviour
                 {
                     listFullPlaceholder = GameObject.FindGameObjectsWithTag("FullSlot");
 
-                    // The upper bound is exclusive and is Length - 1, so the last cell in the
-                    // found list is never chosen.
-                    int randomNum = UnityEngine.Random.Range(0, listFullPlaceholder.Length - 1);
+                    // The upper bound is exclusive, so any cell in the found list can be chosen.
+                    int randomNum = UnityEngine.Random.Range(0, listFullPlaceholder.Length);
                     listFullPlaceholder[randomNum].GetComponent<Image>().sprite = bomb_sprite;
                     listFullPlaceholder[randomNum].tag = "Bomb";
 
@@ -550,7 +547,7 @@ public class DragPrefabsSurvival : MonoBehaviour
                     if (timesMoving % 10 == 0)
                     {
                         listFullPlaceholder = GameObject.FindGameObjectsWithTag("FullSlot");
-                        randomNum = UnityEngine.Random.Range(0, listFullPlaceholder.Length - 1);
+                        randomNum = UnityEngine.Random.Range(0, listFullPlaceholder.Length);
                         listFullPlaceholder[randomNum].GetComponent<Image>().sprite = diamond_sprite;
                         listFullPlaceholder[randomNum].tag = "Diamond";
                     }
@@ -781,6 +778,8 @@ public class DragPrefabsSurvival : MonoBehaviour
                 // Completing both lines at once is handled in one call, so the crossing cell is
                 // cleared once and the combo grows by 2.
                 SetDefaultSlotYX(col, row);
+                remind4ClearX++;
+                remind4ClearY++;
             }
             else
             {

@@ -561,13 +561,13 @@ public class DragPrefabsTime : MonoBehaviour
 
 
                     // Random new Obj.
-                    if (LoadDataClassic.SurvivalScore < 1000)
+                    if (LoadDataClassic.ClassicScore < 1000)
                     {
                         // Assumes listObj holds at least 10 entries. Otherwise the range would be
                         // empty or negative.
                         objAddnew = listObj[UnityEngine.Random.Range(0, listObj.Count - 9)];
                     }
-                    else if (LoadDataClassic.SurvivalScore < 2000)
+                    else if (LoadDataClassic.ClassicScore < 2000)
                     {
                         objAddnew = listObj[UnityEngine.Random.Range(0, listObj.Count - 5)];
                     }
@@ -639,8 +639,8 @@ public class DragPrefabsTime : MonoBehaviour
                     StartCoroutine(Wait4Second(LoadDataClassic.ClassicScore));
 
                     // Gems are credited only in the tween callback. Here eatGems is read when the
-                    // tween ends, not when it starts. jewelFly is only created by SetDefaultSlotY,
-                    // the single-direction column clear.
+                    // tween ends, not when it starts. jewelFly is created by the clear that
+                    // collected the diamond.
                     if (eatGems > 0)
                     {
                         jewelFly.GetComponent<RectTransform>().DOAnchorPos(targetJewel, .2f).OnComplete(() =>
@@ -709,8 +709,8 @@ public class DragPrefabsTime : MonoBehaviour
                 {
                     listFullPlaceholder = GameObject.FindGameObjectsWithTag("FullSlot");
                     // Random.Range with ints excludes the upper bound, so indices run from 0 to
-                    // Length - 2.
-                    int random = UnityEngine.Random.Range(0, listFullPlaceholder.Length - 1);
+                    // Length - 1.
+                    int random = UnityEngine.Random.Range(0, listFullPlaceholder.Length);
 
                     listFullPlaceholder[random].GetComponent<Image>().sprite = diamond_sprite;
                     listFullPlaceholder[random].tag = "Diamond";
@@ -786,6 +786,9 @@ public class DragPrefabsTime : MonoBehaviour
             string nameSlot = "X" + i;
             if (GameObject.Find(nameSlot).GetComponent<Image>().sprite == diamond_sprite)
             {
+                jewelFly = Instantiate(jewelClone) as GameObject;
+                jewelFly.transform.localScale = Vector3.one;
+                jewelFly.GetComponent<RectTransform>().anchoredPosition = GameObject.Find(nameSlot).GetComponent<RectTransform>().anchoredPosition;
                 eatGems++;
             }
             StartCoroutine(Wait(nameSlot));
@@ -798,6 +801,9 @@ public class DragPrefabsTime : MonoBehaviour
             string nameSlot = "X" + i;
             if (GameObject.Find(nameSlot).GetComponent<Image>().sprite == diamond_sprite)
             {
+                jewelFly = Instantiate(jewelClone) as GameObject;
+                jewelFly.transform.localScale = Vector3.one;
+                jewelFly.GetComponent<RectTransform>().anchoredPosition = GameObject.Find(nameSlot).GetComponent<RectTransform>().anchoredPosition;
                 eatGems++;
             }
             StartCoroutine(Wait(nameSlot));
@@ -839,6 +845,9 @@ public class DragPrefabsTime : MonoBehaviour
             string nameSlot = "X" + i;
             if (GameObject.Find(nameSlot).GetComponent<Image>().sprite == diamond_sprite)
             {
+                jewelFly = Instantiate(jewelClone) as GameObject;
+                jewelFly.transform.localScale = Vector3.one;
+                jewelFly.GetComponent<RectTransform>().anchoredPosition = GameObject.Find(nameSlot).GetComponent<RectTransform>().anchoredPosition;
                 eatGems++;
             }
             StartCoroutine(Wait(nameSlot));
@@ -868,6 +877,8 @@ public class DragPrefabsTime : MonoBehaviour
             if (LoadDataClassic.checkX[row] - remind4ClearY == 1)
             {
                 SetDefaultSlotYX(col, row);
+                remind4ClearX++;
+                remind4ClearY++;
             }
             else
             {
@@ -1827,7 +1838,7 @@ public class DragPrefabsTime : MonoBehaviour
 
 
     /// <summary>
-    /// Revive countdown. It waits 1 s, then shows 7 down to 0 at 1 s per step, which is about 9 s
+    /// Revive countdown. It waits 1 s, then shows 5 down to 0 at 1 s per step, which is about 6 s
     /// in total. It ends the game only if 0 was reached and no revive, skip or ad press was
     /// registered by then.
     /// </summary>
@@ -1837,7 +1848,7 @@ public class DragPrefabsTime : MonoBehaviour
         IsOver = false;
         if (PlayerPrefs.GetInt("PressAds") == 0)
         {
-            for (int i = 7; i >= 0; i--)
+            for (int i = 5; i >= 0; i--)
             {
                 // Once a revive or skip flag is set, the remaining steps show nothing and do not
                 // wait, so the loop finishes at once with IsOver still false.

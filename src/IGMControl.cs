@@ -16,26 +16,35 @@ public class IGMControl : MonoBehaviour {
         // Set before the shrink tween, which would not advance while timeScale is zero.
         Time.timeScale = 1;
 
-        // All three tags must exist in the scene, or this call throws.
-        SpriteRenderer[] MovingItem1RendererArray = GameObject.FindGameObjectWithTag("MovingItem1").GetComponentsInChildren<SpriteRenderer>();
-
-        foreach (SpriteRenderer spriteRendererElement in MovingItem1RendererArray)
+        // A tray slot can be empty mid-turn, so each tag is checked before use.
+        if (GameObject.FindWithTag("MovingItem1") != null)
         {
-            spriteRendererElement.material.color = new Color(1f, 1f, 1f, 1f);
+            SpriteRenderer[] MovingItem1RendererArray = GameObject.FindGameObjectWithTag("MovingItem1").GetComponentsInChildren<SpriteRenderer>();
+
+            foreach (SpriteRenderer spriteRendererElement in MovingItem1RendererArray)
+            {
+                spriteRendererElement.material.color = new Color(1f, 1f, 1f, 1f);
+            }
         }
 
-        SpriteRenderer[] MovingItem2RendererArray = GameObject.FindGameObjectWithTag("MovingItem2").GetComponentsInChildren<SpriteRenderer>();
-
-        foreach (SpriteRenderer spriteRendererElement in MovingItem2RendererArray)
+        if (GameObject.FindWithTag("MovingItem2") != null)
         {
-            spriteRendererElement.material.color = new Color(1f, 1f, 1f, 1f);
+            SpriteRenderer[] MovingItem2RendererArray = GameObject.FindGameObjectWithTag("MovingItem2").GetComponentsInChildren<SpriteRenderer>();
+
+            foreach (SpriteRenderer spriteRendererElement in MovingItem2RendererArray)
+            {
+                spriteRendererElement.material.color = new Color(1f, 1f, 1f, 1f);
+            }
         }
 
-        SpriteRenderer[] MovingItem3RendererArray = GameObject.FindGameObjectWithTag("MovingItem3").GetComponentsInChildren<SpriteRenderer>();
-
-        foreach (SpriteRenderer spriteRendererElement in MovingItem3RendererArray)
+        if (GameObject.FindWithTag("MovingItem3") != null)
         {
-            spriteRendererElement.material.color = new Color(1f, 1f, 1f, 1f);
+            SpriteRenderer[] MovingItem3RendererArray = GameObject.FindGameObjectWithTag("MovingItem3").GetComponentsInChildren<SpriteRenderer>();
+
+            foreach (SpriteRenderer spriteRendererElement in MovingItem3RendererArray)
+            {
+                spriteRendererElement.material.color = new Color(1f, 1f, 1f, 1f);
+            }
         }
 
         IGMTransform.DOScale(new Vector3(0f, 0f, 0f), 0.15f).OnComplete(() => {

@@ -90,19 +90,28 @@ public class ReviveControl : MonoBehaviour
 						SoundManager.instance.musicLoop.Play();
 					}
 					// Resets the three pieces waiting to be placed to full white.
-					foreach (SpriteRenderer rend in GameObject.FindGameObjectWithTag("MovingItem1").GetComponentsInChildren<SpriteRenderer>())
+					if (GameObject.FindWithTag("MovingItem1") != null)
 					{
-						rend.material.color = new Color(1f, 1f, 1f, 1);
+						foreach (SpriteRenderer rend in GameObject.FindGameObjectWithTag("MovingItem1").GetComponentsInChildren<SpriteRenderer>())
+						{
+							rend.material.color = new Color(1f, 1f, 1f, 1);
+						}
 					}
 
-					foreach (SpriteRenderer rend in GameObject.FindGameObjectWithTag("MovingItem2").GetComponentsInChildren<SpriteRenderer>())
+					if (GameObject.FindWithTag("MovingItem2") != null)
 					{
-						rend.material.color = new Color(1f, 1f, 1f, 1);
+						foreach (SpriteRenderer rend in GameObject.FindGameObjectWithTag("MovingItem2").GetComponentsInChildren<SpriteRenderer>())
+						{
+							rend.material.color = new Color(1f, 1f, 1f, 1);
+						}
 					}
 
-					foreach (SpriteRenderer rend in GameObject.FindGameObjectWithTag("MovingItem3").GetComponentsInChildren<SpriteRenderer>())
+					if (GameObject.FindWithTag("MovingItem3") != null)
 					{
-						rend.material.color = new Color(1f, 1f, 1f, 1);
+						foreach (SpriteRenderer rend in GameObject.FindGameObjectWithTag("MovingItem3").GetComponentsInChildren<SpriteRenderer>())
+						{
+							rend.material.color = new Color(1f, 1f, 1f, 1);
+						}
 					}
 					PlayerPrefs.SetString("ScreenName", "ActionPhase");
 					FB.LogAppEvent("classic_continue");
@@ -260,7 +269,7 @@ public class ReviveControl : MonoBehaviour
 				{
 					PlayerPrefs.SetInt("HighScoreClassic", LoadDataClassic.ClassicScore);
 					PlayerPrefs.SetInt("IsPostFB", 1);
-					PlayerPrefs.SetInt("updateClassic", 1);
+					PlayerPrefs.SetInt("SaveToPost", 1);
 				}
 				LogEndgameEvent("classic_end", PlayerPrefs.GetInt("HighScoreClassic"));
 				break;
@@ -269,18 +278,16 @@ public class ReviveControl : MonoBehaviour
 				{
 					PlayerPrefs.SetInt("HighScoreSurvival", LoadDataClassic.ClassicScore);
 					PlayerPrefs.SetInt("IsPostFB", 1);
-					PlayerPrefs.SetInt("updateBomb", 1);
+					PlayerPrefs.SetInt("SaveToPost", 1);
 				}
 				LogEndgameEvent("bomb_end", PlayerPrefs.GetInt("HighScoreSurvival"));
 				break;
 			case "TimeAttack":
-				// TimeAttack always sets IsPostFB, even when no record is beaten.
-				PlayerPrefs.SetInt("IsPostFB", 1);
 				if (LoadDataClassic.ClassicScore > PlayerPrefs.GetInt("HighScoreTimeAttack"))
 				{
 					PlayerPrefs.SetInt("HighScoreTimeAttack", LoadDataClassic.ClassicScore);
 					PlayerPrefs.SetInt("IsPostFB", 1);
-					PlayerPrefs.SetInt("updateRush", 1);
+					PlayerPrefs.SetInt("SaveToPost", 1);
 				}
 				LogEndgameEvent("rush_end", PlayerPrefs.GetInt("HighScoreTimeAttack"));
 				break;
@@ -358,19 +365,28 @@ public class ReviveControl : MonoBehaviour
 		{
 			SoundManager.instance.musicLoop.Play();
 		}
-		foreach (SpriteRenderer rend in GameObject.FindGameObjectWithTag("MovingItem1").GetComponentsInChildren<SpriteRenderer>())
+		if (GameObject.FindWithTag("MovingItem1") != null)
 		{
-			rend.material.color = new Color(1f, 1f, 1f, 1);
+			foreach (SpriteRenderer rend in GameObject.FindGameObjectWithTag("MovingItem1").GetComponentsInChildren<SpriteRenderer>())
+			{
+				rend.material.color = new Color(1f, 1f, 1f, 1);
+			}
 		}
 
-		foreach (SpriteRenderer rend in GameObject.FindGameObjectWithTag("MovingItem2").GetComponentsInChildren<SpriteRenderer>())
+		if (GameObject.FindWithTag("MovingItem2") != null)
 		{
-			rend.material.color = new Color(1f, 1f, 1f, 1);
+			foreach (SpriteRenderer rend in GameObject.FindGameObjectWithTag("MovingItem2").GetComponentsInChildren<SpriteRenderer>())
+			{
+				rend.material.color = new Color(1f, 1f, 1f, 1);
+			}
 		}
 
-		foreach (SpriteRenderer rend in GameObject.FindGameObjectWithTag("MovingItem3").GetComponentsInChildren<SpriteRenderer>())
+		if (GameObject.FindWithTag("MovingItem3") != null)
 		{
-			rend.material.color = new Color(1f, 1f, 1f, 1);
+			foreach (SpriteRenderer rend in GameObject.FindGameObjectWithTag("MovingItem3").GetComponentsInChildren<SpriteRenderer>())
+			{
+				rend.material.color = new Color(1f, 1f, 1f, 1);
+			}
 		}
 
 		switch (PlayerPrefs.GetString("GameMode"))

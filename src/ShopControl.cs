@@ -38,19 +38,28 @@ public class ShopControl : MonoBehaviour
 				PlayerPrefs.SetString("ScreenName", "ActionPhase");
 			});
 
-		foreach (SpriteRenderer rend in GameObject.FindGameObjectWithTag("MovingItem1").GetComponentsInChildren<SpriteRenderer>())
+		if (GameObject.FindWithTag("MovingItem1") != null)
 		{
-			rend.material.color = new Color(1f, 1f, 1f, 1);
+			foreach (SpriteRenderer rend in GameObject.FindGameObjectWithTag("MovingItem1").GetComponentsInChildren<SpriteRenderer>())
+			{
+				rend.material.color = new Color(1f, 1f, 1f, 1);
+			}
 		}
 
-		foreach (SpriteRenderer rend in GameObject.FindGameObjectWithTag("MovingItem2").GetComponentsInChildren<SpriteRenderer>())
+		if (GameObject.FindWithTag("MovingItem2") != null)
 		{
-			rend.material.color = new Color(1f, 1f, 1f, 1);
+			foreach (SpriteRenderer rend in GameObject.FindGameObjectWithTag("MovingItem2").GetComponentsInChildren<SpriteRenderer>())
+			{
+				rend.material.color = new Color(1f, 1f, 1f, 1);
+			}
 		}
 
-		foreach (SpriteRenderer rend in GameObject.FindGameObjectWithTag("MovingItem3").GetComponentsInChildren<SpriteRenderer>())
+		if (GameObject.FindWithTag("MovingItem3") != null)
 		{
-			rend.material.color = new Color(1f, 1f, 1f, 1);
+			foreach (SpriteRenderer rend in GameObject.FindGameObjectWithTag("MovingItem3").GetComponentsInChildren<SpriteRenderer>())
+			{
+				rend.material.color = new Color(1f, 1f, 1f, 1);
+			}
 		}
 		GameObject.Find("TotalGems").GetComponent<UnityEngine.UI.Text>().text = (string.Empty + PlayerPrefs.GetInt("TotalGems"));
 	}

@@ -173,7 +173,7 @@ public class dragPrefab : MonoBehaviour
                 SoundManager.instance.Play1Song(block3Select);
                 float x3 =
                     GameObject.FindGameObjectWithTag("MovingItem3").gameObject.transform.localPosition.x;
-                if (mY < 200 && mX - x3 < 50 && mX - x3 > -150)
+                if (mY < 200 && mX - x3 < 50 && mX - x3 > -50)
                 {
                     currentObj = GameObject.FindGameObjectWithTag("MovingItem3").gameObject;
                     currentSprite = currentObj.transform.GetChild(0).GetComponent<SpriteRenderer>().sprite;
@@ -725,7 +725,7 @@ public class dragPrefab : MonoBehaviour
                     listFullPlaceholder = GameObject.FindGameObjectsWithTag("FullSlot");
                     if (listFullPlaceholder.Length > 0)
                     {
-                        listFullPlaceholder[Random.Range(0, listFullPlaceholder.Length - 1)].GetComponent<Image>()
+                        listFullPlaceholder[Random.Range(0, listFullPlaceholder.Length)].GetComponent<Image>()
                             .sprite = gems_sprite;
                     }
                 }
@@ -994,6 +994,8 @@ public class dragPrefab : MonoBehaviour
             if (LoadDataClassic.checkX[row] - remind4ClearY == 1)
             {
                 SetDefaultSlotYX(column, row);
+                remind4ClearX += 1;
+                remind4ClearY += 1;
             }
             else
             {
