@@ -175,7 +175,7 @@ public class GetReward : MonoBehaviour
     private void SetProcessScoreBar(int highScore, int achieGotten, Transform achieTransform, List<GameObject> listGO)
     {
         GameObject objTemp = listGO[achieGotten];
-        Instantiate(objTemp, achieTransform);
+        GameObject card = Instantiate(objTemp, achieTransform);
         int i; 
         // Targets are keyed from 1, so the next step is the gotten count plus one; with no target,
         // the bar is left unset.
@@ -183,13 +183,12 @@ public class GetReward : MonoBehaviour
         {
             // set progress bar
             float num = (float)highScore / (float)(i);
-            string name = objTemp.name + "(Clone)";
             // The bar relies on the prefab layout: child 1 holds the fill at child 1 and the label
             // at child 2.
-            GameObject.Find(name).transform.GetChild(1).transform.GetChild(1).transform.localScale = new Vector3(num, 1, 1);
+            card.transform.GetChild(1).transform.GetChild(1).transform.localScale = new Vector3(num, 1, 1);
             // set text
             string text = highScore + " / " + i;
-            GameObject.Find(name).transform.GetChild(1).transform.GetChild(2).GetComponent<Text>().text = text;
+            card.transform.GetChild(1).transform.GetChild(2).GetComponent<Text>().text = text;
         }
     }
 

@@ -75,6 +75,19 @@ namespace UnityEngine
             }
         }
 
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            List<T> list = new List<T>();
+            foreach (GameObject go in Host.Live())
+            {
+                if (go.activeInHierarchy)
+                {
+                    list.AddRange(go.GetComponents<T>());
+                }
+            }
+            return list.ToArray();
+        }
+
         public static T FindObjectOfType<T>() where T : Object
         {
             foreach (GameObject go in Host.Live())
