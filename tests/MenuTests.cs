@@ -19,5 +19,17 @@ namespace Tests
             Assert.Equal("Survival", PlayerPrefs.GetString("GameMode"));
             NoExceptions();
         }
+    
+        [Fact]
+        public void HarnessDealsAndPlacesAChosenPiece()
+        {
+            Mode("Classic");
+            Board("X40", "X41");
+            Piece(1, "I22");
+            Do("drag 1 X42");
+            Assert.Equal("FullSlot", Tag("X42"));
+            Assert.Equal("FullSlot", Tag("X43"));
+            NoExceptions();
+        }
     }
 }

@@ -71,6 +71,48 @@ namespace Tests
             }
         }
 
+        /// <summary>Lays out the board as a saved game would: the named cells full, the rest empty, and the
+        /// row/column counters recounted from the tags as LoadDataClassic counts them.</summary>
+        public static void Board(params string[] full)
+        {
+            for (int i = 0; i < 100; i++)
+            {
+                GameObject cell = GameObject.Find("X" + i);
+                bool filled = Array.IndexOf(full, "X" + i) >= 0;
+                cell.tag = filled ? "FullSlot" : "EmptySlot";
+                cell.GetComponent<UnityEngine.UI.Image>().sprite = filled ? LoadDataClassic.listSpritePublic[1] : LoadDataClassic.element_default;
+            }
+            for (int i = 0; i < 10; i++)
+            {
+                LoadDataClassic.checkX[i] = 0;
+                LoadDataClassic.checkY[i] = 0;
+            }
+            for (int i = 0; i < 100; i++)
+            {
+                if (GameObject.Find("X" + i).tag == "EmptySlot")
+                {
+                    LoadDataClassic.checkX[i / 10]++;
+                    LoadDataClassic.checkY[i % 10]++;
+                }
+            }
+        }
+
+        /// <summary>Deals `shape` into tray slot 1-3 in place of the piece there, as AddRandomItem deals.</summary>
+        public static void Piece(int slot, string shape)
+        {
+            GameObject old = GameObject.FindGameObjectWithTag("MovingItem" + slot);
+            Transform tray = old.transform.parent;
+            old.tag = "Untagged";
+            UnityEngine.Object.Destroy(old);
+            GameObject prefab = UnityEngine.Object.FindObjectOfType<AddRandomItem>().listObj.Find(p => p.name == shape);
+            GameObject piece = UnityEngine.Object.Instantiate(prefab, tray);
+            piece.name = shape;
+            piece.tag = "MovingItem" + slot;
+            piece.transform.localScale = new Vector3(7f, 7f, 1f);
+            piece.transform.localPosition = new Vector3(LoadDataClassic.scrW / 6f * (2 * slot - 1), 135f, 0);
+            Host.Frame();
+        }
+
         public static string Tag(string cell) { return GameObject.Find(cell).tag; }
         public static string Text(string name) { return GameObject.Find(name).GetComponent<UnityEngine.UI.Text>().text; }
         public static bool Shown(string name)
