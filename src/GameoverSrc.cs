@@ -88,11 +88,11 @@ public class GameoverSrc : MonoBehaviour
                 {
                     SetProcessScoreBar(PlayerPrefs.GetInt("HighScoreSurvival"), achieBomb, PanelNextAchie.transform,
                         AchivementScript.listPrefabsBombNotReachYet);
-                    // Removes the spawned card's background and its second child so only the
-                    // progress bar shows in this small panel. This depends on SetProcessScoreBar
+                    // Removes the spawned card's background and its first child (the title) so only
+                    // the progress bar shows in this small panel. This depends on SetProcessScoreBar
                     // having added the card as child 0.
                     Destroy(PanelNextAchie.transform.GetChild(0).GetComponent<Image>());
-                    Destroy(PanelNextAchie.transform.GetChild(0).GetChild(1).gameObject);
+                    Destroy(PanelNextAchie.transform.GetChild(0).GetChild(0).gameObject);
                 }
 
                 break;
@@ -103,7 +103,7 @@ public class GameoverSrc : MonoBehaviour
                     SetProcessScoreBar(PlayerPrefs.GetInt("HighScoreClassic"), achieScore, PanelNextAchie.transform,
                         AchivementScript.listPrefabsClassicNotReachYet);
                     Destroy(PanelNextAchie.transform.GetChild(0).GetComponent<Image>());
-                    Destroy(PanelNextAchie.transform.GetChild(0).GetChild(1).gameObject);
+                    Destroy(PanelNextAchie.transform.GetChild(0).GetChild(0).gameObject);
                 }
 
                 break;
@@ -114,7 +114,7 @@ public class GameoverSrc : MonoBehaviour
                     SetProcessScoreBar(PlayerPrefs.GetInt("HighScoreTimeAttack"), achieRush, PanelNextAchie.transform,
                         AchivementScript.listPrefabsRushNotReachYet);
                     Destroy(PanelNextAchie.transform.GetChild(0).GetComponent<Image>());
-                    Destroy(PanelNextAchie.transform.GetChild(0).GetChild(1).gameObject);
+                    Destroy(PanelNextAchie.transform.GetChild(0).GetChild(0).gameObject);
                 }
 
                 break;
