@@ -70,6 +70,17 @@ namespace Tests
         }
 
         [Fact]
+        public void GameOverRecordOpensTheAchievementsWhereAClaimShowsTheNextCardsProgress()
+        {
+            Mode("Classic", () => { PlayerPrefs.SetInt("HighScoreClassic", 10); PlayerPrefs.SetInt("ClassicNumAchie", 1); }, 3);
+            Doom(1, 2, 3);
+            Do("wait 8", "click ButtonClaimClassic");
+            Assert.Equal(5, PlayerPrefs.GetInt("TotalGems"));
+            Assert.Equal("19 / 1000", Child("PanelClassic").Find("Progress/ProgressText").GetComponent<Text>().text);
+            NoExceptions();
+        }
+
+        [Fact]
         public void AchievementsClaimLocalRewardsThenFollowTheServerOnceSignedIn()
         {
             Server();
