@@ -54,6 +54,19 @@ namespace Tests
         }
 
         [Fact]
+        public void TheTenthDropsGemCanLandOnTheLastFilledCell()
+        {
+            Mode("Classic", null, 15);
+            for (int i = 0; i < 10; i++)
+            {
+                Piece(1, "I1");
+                Do("drag 1 X" + 11 * i);
+            }
+            Assert.Equal(UnityEngine.Object.FindObjectOfType<dragPrefab>().gems_sprite, GameObject.Find("X99").GetComponent<Image>().sprite);
+            NoExceptions();
+        }
+
+        [Fact]
         public void APressBetweenSlotsTwoAndThreePicksNoPiece()
         {
             Mode("Classic");
