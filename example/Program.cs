@@ -172,13 +172,27 @@ namespace Example
         private static void Drag(string slot, string cellName)
         {
             GameObject piece = GameObject.FindGameObjectWithTag("MovingItem" + slot);
+            string pieceName = piece == null ? "" : piece.name;
+            if (!Hold(slot, cellName))
+            {
+                return;
+            }
+            Host.MouseUp();
+            Frames(25);
+            Console.WriteLine(piece == null ? "placed " + pieceName + " on " + cellName
+                                            : pieceName + " does not fit at " + cellName + ": back to the tray");
+        }
+
+        /// <summary>Presses the tray piece and holds it with its anchor over the cell, finger still down.</summary>
+        public static bool Hold(string slot, string cellName)
+        {
+            GameObject piece = GameObject.FindGameObjectWithTag("MovingItem" + slot);
             GameObject cell = GameObject.Find(cellName);
             if (piece == null || cell == null)
             {
                 Console.WriteLine("error: " + (piece == null ? "no piece in tray slot " + slot : "no cell named " + cellName));
-                return;
+                return false;
             }
-            string pieceName = piece.name;
             // The finger goes down on the piece: screen pixels = canvas units / ratioDeviceW.
             float r = LoadDataClassic.ratioDeviceW;
             Vector2 press = new Vector2(piece.transform.localPosition.x / r, piece.transform.localPosition.y / r);
@@ -198,15 +212,12 @@ namespace Example
                 Host.MouseUp();
                 Frames(10);
                 Console.WriteLine("error: the piece in slot " + slot + " did not follow the finger");
-                return;
+                return false;
             }
             Vector2 target = Centre(cell);
             Host.MouseMove(new Vector2(p1.x + (target.x - c1.x) / ax, p1.y + (target.y - c1.y) / ay));
             Frames(10);
-            Host.MouseUp();
-            Frames(25);
-            Console.WriteLine(piece == null ? "placed " + pieceName + " on " + cellName
-                                            : pieceName + " does not fit at " + cellName + ": back to the tray");
+            return true;
         }
 
         private static void Show()

@@ -57,7 +57,7 @@ namespace Scenes
             RectTransform frame = (RectTransform)Ui.Image(canvas, "BoardFrame", Art.Sprite("board"), 360, 730).transform;
             Cells(canvas, mode == "Survival", null);
 
-            // The tray: at the world origin, scale 1, so a piece's local position is its world position.
+            // The tray: at the canvas origin, scale 1, so a piece's local position is in canvas units.
             GameObject tray = Ui.Obj(canvas, "Tray");
             List<GameObject> pieces = Prefabs.AllPieces();
             AddRandomItem dealer = tray.AddComponent<AddRandomItem>();

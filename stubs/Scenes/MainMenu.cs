@@ -32,9 +32,10 @@ namespace Scenes
             store.idPackage4 = Game.ProductIds[3];
 
             Transform canvas = Ui.Canvas();
-            AnimateGameName title = Ui.Image(canvas, "GameName", Art.Sprite("title"), 360, 1100).gameObject.AddComponent<AnimateGameName>();
+            // The title starts above the screen; AnimateGameName slides it down to world y 1.5 (canvas y 790).
+            AnimateGameName title = Ui.Image(canvas, "GameName", Art.Sprite("title"), 360, 1400).gameObject.AddComponent<AnimateGameName>();
             title.gameNameImg = title.gameObject;
-            Image icon = Ui.Image(canvas, "Icon", Art.Sprite("icon"), 360, 900);
+            Image icon = Ui.Image(canvas, "Icon", Art.Sprite("icon"), 360, 1050);
             AnimateIconScript iconAnimation = icon.gameObject.AddComponent<AnimateIconScript>();
             iconAnimation.frame = Art.Sprite("icon");
             iconAnimation.explosion = icon;
@@ -42,9 +43,9 @@ namespace Scenes
 
             MainMenuControl menu = Ui.Obj(canvas, "MainMenuControl").AddComponent<MainMenuControl>();
             menu.InitialHWPanel = Prefabs.QuitDialog();
-            Ui.Button(canvas, "ButtonClassic", () => menu.PlayGame("Classic"), 360, 700);
-            Ui.Button(canvas, "ButtonSurvival", () => menu.PlayGame("Survival"), 360, 580);
-            Ui.Button(canvas, "ButtonTimeAttack", () => menu.PlayGame("TimeAttack"), 360, 460);
+            Ui.Button(canvas, "ButtonClassic", () => menu.PlayGame("Classic"), 360, 620);
+            Ui.Button(canvas, "ButtonSurvival", () => menu.PlayGame("Survival"), 360, 500);
+            Ui.Button(canvas, "ButtonTimeAttack", () => menu.PlayGame("TimeAttack"), 360, 380);
 
             Settings(canvas, sound);
             Leaderboard(canvas);

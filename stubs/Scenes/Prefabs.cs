@@ -81,6 +81,7 @@ namespace Scenes
                     GameObject block = Ui.Obj(root.transform, "Block" + i, s.cells[i].c * step, -s.cells[i].r * step);
                     block.AddComponent<SpriteRenderer>().sprite = Art.Block(s.colour);
                 }
+                root.AddComponent<Rigidbody2D>().isKinematic = true;
                 BoxCollider2D box = root.AddComponent<BoxCollider2D>();
                 box.isTrigger = true;
                 box.offset = Vector2.zero;
@@ -138,7 +139,8 @@ namespace Scenes
             return Cached("TextBlock", () =>
             {
                 GameObject root = Host.Prefab("TextBlock");
-                root.transform.localPosition = new Vector3(360, 1080, 0);
+                // ScoreBlock floats it up to world y 0.5 (canvas y 690).
+                root.transform.localPosition = new Vector3(360, 450, 0);
                 Text text = root.AddComponent<Text>();
                 ScoreBlock score = root.AddComponent<ScoreBlock>();
                 Ui.Set(score, "text", text, "TextTransform", root.transform);

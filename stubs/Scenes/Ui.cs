@@ -9,8 +9,9 @@ using UnityEngine.UI;
 namespace Scenes
 {
     /// <summary>
-    /// Builders for scene and prefab objects. Positions are local, in canvas units: the Canvas sits at the
-    /// world origin with scale 1 and the screen is 720x1280, so one screen pixel is one canvas unit, y up.
+    /// Builders for scene and prefab objects. Positions are local, in canvas units: the screen is 720x1280, one
+    /// screen pixel is one canvas unit, y up from the bottom-left corner. The Canvas is laid out as a camera's
+    /// canvas: 100 units to a world unit, the screen's centre at the world origin.
     /// </summary>
     internal static class Ui
     {
@@ -30,7 +31,8 @@ namespace Scenes
         /// </summary>
         public static Transform Canvas()
         {
-            GameObject canvas = Obj(null, "Canvas");
+            GameObject canvas = Obj(null, "Canvas", -3.6f, -6.4f);
+            canvas.transform.localScale = new Vector3(0.01f, 0.01f, 1f);
             canvas.AddComponent<CanvasScaler>().referenceResolution = new Vector2(720, 1280);
             return canvas.transform;
         }

@@ -210,7 +210,8 @@ namespace UnityEngine
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
     }
 
-    /// <summary>2D trigger physics: each fixed step, overlapping collider boxes (world space) get Enter/Stay/Exit.</summary>
+    /// <summary>2D trigger physics: each fixed step, overlapping collider boxes (world space) get Enter/Stay/Exit.
+    /// As in Unity, two colliders with no Rigidbody2D between them (static ones) never touch.</summary>
     public static class Physics2D
     {
         internal static readonly HashSet<(Collider2D, Collider2D)> contacts = new HashSet<(Collider2D, Collider2D)>();
@@ -232,16 +233,19 @@ namespace UnityEngine
                 }
             }
             Rect[] boxes = new Rect[live.Count];
+            bool[] moves = new bool[live.Count];
             for (int i = 0; i < live.Count; i++)
             {
                 boxes[i] = live[i].WorldBox();
+                moves[i] = live[i].GetComponentInParent<Rigidbody2D>() != null;
             }
             HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < live.Count; i++)
             {
                 for (int j = i + 1; j < live.Count; j++)
                 {
-                    if ((live[i].isTrigger || live[j].isTrigger) && live[i].gameObject != live[j].gameObject && Overlap(boxes[i], boxes[j]))
+                    if ((live[i].isTrigger || live[j].isTrigger) && (moves[i] || moves[j]) && live[i].gameObject != live[j].gameObject
+                        && Overlap(boxes[i], boxes[j]))
                     {
                         now.Add(live[i].id < live[j].id ? (live[i], live[j]) : (live[j], live[i]));
                     }
@@ -354,6 +358,8 @@ namespace UnityEngine
     public class Rigidbody2D : Component
     {
         public bool isKinematic;
+
+        internal override void CopyFrom(Component original, Func<object, object> remap) { isKinematic = ((Rigidbody2D)original).isKinematic; }
     }
 }
 
