@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 using System.Linq;
 using UnityEngine;
@@ -63,6 +64,25 @@ namespace Tests
                 Do("drag 1 X" + 11 * i);
             }
             Assert.Equal(UnityEngine.Object.FindObjectOfType<dragPrefab>().gems_sprite, GameObject.Find("X99").GetComponent<Image>().sprite);
+            NoExceptions();
+        }
+
+        [Theory]
+        [InlineData("Survival")]
+        [InlineData("TimeAttack")]
+        public void FromTwoThousandPointsTheBiggestPiecesAreDealt(string mode)
+        {
+            Mode(mode, null, 2);
+            LoadDataClassic.ClassicScore = 2500;
+            List<GameObject> pieces = UnityEngine.Object.FindObjectOfType<AddRandomItem>().listObj;
+            List<string> dealt = new List<string>();
+            for (int i = 0; i < 6; i++)
+            {
+                Piece(1, "I1");
+                Do("drag 1 X" + 11 * i);
+                dealt.Add(Slot(3).name);
+            }
+            Assert.Contains(dealt, name => pieces.FindIndex(p => p.name == name) >= pieces.Count - 5);
             NoExceptions();
         }
 
