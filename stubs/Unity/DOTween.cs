@@ -8,7 +8,7 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
-    public enum Ease { Unset, Linear, InQuad, OutQuad, InOutQuad }
+    public enum Ease { Unset, Linear, OutQuad }
 
     public abstract class Tween
     {
@@ -19,22 +19,11 @@ namespace DG.Tweening
         internal Ease ease = Ease.OutQuad;
         internal TweenCallback onComplete;
         internal bool killed;
-        internal bool inSequence;
         internal object target;
 
         internal float Eased(float t)
         {
-            switch (ease)
-            {
-                case Ease.Linear:
-                    return t;
-                case Ease.InQuad:
-                    return t * t;
-                case Ease.InOutQuad:
-                    return t < 0.5f ? 2 * t * t : 1 - 2 * (1 - t) * (1 - t);
-                default:
-                    return 1 - (1 - t) * (1 - t);
-            }
+            return ease == Ease.Linear ? t : 1 - (1 - t) * (1 - t);
         }
 
         /// <summary>Moves the tween to time `t` within the current loop.</summary>
@@ -147,13 +136,10 @@ namespace DG.Tweening
         public Sequence Insert(float atPosition, Tween t)
         {
             DOTween.active.Remove(t);
-            t.inSequence = true;
             children.Add(new KeyValuePair<float, Tween>(atPosition, t));
             duration = Math.Max(duration, atPosition + t.duration * Math.Max(1, t.loops));
             return this;
         }
-
-        public Sequence Append(Tween t) { return Insert(duration, t); }
 
         internal override void Goto(float t)
         {
@@ -240,8 +226,6 @@ namespace DG.Tweening
             t.onComplete = action;
             return t;
         }
-
-        public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween { return t; }
     }
 
     public static class TweenExtensions

@@ -12,14 +12,10 @@ namespace UnityEngine
         public static float timeScale = 1f;
         public static float fixedDeltaTime = 0.02f;
         public static float deltaTime;
-        public static float unscaledDeltaTime;
         public static float time { get { return (float)Host.time; } }
-        public static float unscaledTime { get { return (float)Host.unscaledTime; } }
-        public static float realtimeSinceStartup { get { return (float)Host.unscaledTime; } }
-        public static int frameCount { get { return Host.frame; } }
     }
 
-    public enum KeyCode { None = 0, Escape = 27, Space = 32 }
+    public enum KeyCode { None = 0, Escape = 27 }
 
     public static class Input
     {
@@ -72,7 +68,6 @@ namespace UnityEngine
         public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
         public static bool GetMouseButton(int button) { return button == 0 && held; }
         public static bool GetKeyDown(KeyCode key) { return key == KeyCode.Escape && escape; }
-        public static bool GetKey(KeyCode key) { return key == KeyCode.Escape && escape; }
     }
 
     public static class Screen
@@ -87,7 +82,6 @@ namespace UnityEngine
     {
         public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         public static string identifier = "com.blockpuzzle.game";
-        public static string version = "1.0";
 
         public static void OpenURL(string url) { Host.OpenedUrls.Add(url); }
         public static void Quit() { Host.QuitCalled = true; }
@@ -180,18 +174,6 @@ namespace UnityEngine
 
         public static bool HasKey(string key) { return values.ContainsKey(key); }
 
-        public static void DeleteKey(string key)
-        {
-            values.Remove(key);
-            dirty = true;
-        }
-
-        public static void DeleteAll()
-        {
-            values.Clear();
-            dirty = true;
-        }
-
         public static void Save() { Flush(); }
     }
 
@@ -206,8 +188,6 @@ namespace UnityEngine
             Object o;
             return assets.TryGetValue(path, out o) && systemTypeInstance.IsInstanceOfType(o) ? o : null;
         }
-
-        public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
     }
 
     /// <summary>2D trigger physics: each fixed step, overlapping collider boxes (world space) get Enter/Stay/Exit.
@@ -290,7 +270,7 @@ namespace UnityEngine
         }
 
         /// <summary>A collider that goes (destroyed or deactivated) ends its contacts: the other side gets OnTriggerExit2D.</summary>
-        internal static void Remove(GameObject go, bool deactivated)
+        internal static void Remove(GameObject go)
         {
             foreach (Collider2D c in go.GetComponentsInChildren<Collider2D>(true))
             {
@@ -335,7 +315,7 @@ namespace UnityEngine
 
     public class BoxCollider2D : Collider2D
     {
-        public Vector2 size = Vector2.one;
+        public Vector2 size = new Vector2(1, 1);
 
         internal override Rect WorldBox()
         {
@@ -344,9 +324,6 @@ namespace UnityEngine
             float w = Math.Abs(size.x * s.x), h = Math.Abs(size.y * s.y);
             return new Rect(c.x - w / 2, c.y - h / 2, w, h);
         }
-
-        /// <summary>Centre of the box in world space (for the host).</summary>
-        public Vector3 WorldCenter { get { return transform.TransformPoint(offset); } }
 
         internal override void CopyFrom(Component original, Func<object, object> remap)
         {

@@ -96,8 +96,6 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1f;
-        public bool loop;
         public bool isPlaying;
 
         public void Play()
@@ -119,13 +117,7 @@ namespace UnityEngine
         {
             AudioSource o = (AudioSource)original;
             clip = o.clip;
-            volume = o.volume;
-            loop = o.loop;
         }
-    }
-
-    public class Canvas : Behaviour
-    {
     }
 
     public class WWWForm
@@ -203,22 +195,10 @@ namespace UnityEngine.EventSystems
     public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
     public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
 
-    public class EventSystem : UIBehaviour
-    {
-    }
-
-    public class BaseEventData
-    {
-        public BaseEventData(EventSystem eventSystem) { }
-    }
-
-    public class PointerEventData : BaseEventData
+    public class PointerEventData
     {
         public enum InputButton { Left, Right, Middle }
         public InputButton button = InputButton.Left;
-        public Vector2 position;
-
-        public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
     }
 
     public class UIBehaviour : MonoBehaviour
@@ -254,16 +234,11 @@ namespace UnityEngine.UI
     public class Text : MaskableGraphic
     {
         public string text = string.Empty;
-        public Font font;
-        public int fontSize = 14;
 
         internal override void CopyFrom(Component original, Func<object, object> remap)
         {
             base.CopyFrom(original, remap);
-            Text o = (Text)original;
-            text = o.text;
-            font = o.font;
-            fontSize = o.fontSize;
+            text = ((Text)original).text;
         }
     }
 
@@ -276,13 +251,8 @@ namespace UnityEngine.UI
 
     public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler
     {
-        public bool interactable = true;
-
-        public bool IsInteractable() { return interactable; }
         public virtual void OnPointerDown(PointerEventData eventData) { }
         public virtual void OnPointerUp(PointerEventData eventData) { }
-
-        internal override void CopyFrom(Component original, Func<object, object> remap) { interactable = ((Selectable)original).interactable; }
     }
 
     public class Button : Selectable, IPointerClickHandler
@@ -299,7 +269,7 @@ namespace UnityEngine.UI
 
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (eventData.button != PointerEventData.InputButton.Left || !IsActive() || !IsInteractable())
+            if (eventData.button != PointerEventData.InputButton.Left || !IsActive())
             {
                 return;
             }
