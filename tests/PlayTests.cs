@@ -16,7 +16,6 @@ namespace Tests
         static int Timer() { return int.Parse(Text("TextCountDown")); }
         static bool Empty(int from, int to) { return Cells(from, to).All(c => Tag(c) == "EmptySlot"); }
 
-        // Classic hold: the piece follows the finger at (x * 1.1, y + 70), so its anchor goes over `cell`.
         // Only single cells free (a checkerboard): the I1 is dropped and the Sq4s left fit nowhere.
         static void Stuck()
         {
