@@ -182,7 +182,7 @@ namespace DG.Tweening
         public static void KillAll() { active.Clear(); }
 
         /// <summary>Called by the player loop each frame with the scaled frame time.</summary>
-        internal static void Tick(float scaledDt, float unscaledDt)
+        internal static void Tick(float scaledDt)
         {
             foreach (Tween t in active.ToArray())
             {
