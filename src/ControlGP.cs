@@ -12,6 +12,8 @@ public class ControlGP : MonoBehaviour
 {
     public Sprite musicOn, musicOff, soundOn, soundOff;
     public GameObject IGMpanel, Shoppanel;
+    // Quit dialog prefab, as on the main menu; its InitialHWPanel turns the pieces white again.
+    public GameObject InitialHWPanel;
     public Transform parentTransform;
     public AudioClip sfxFeedback;
 
@@ -27,6 +29,27 @@ public class ControlGP : MonoBehaviour
             PlayerPrefs.SetInt("isIgnoreRate", 0);
             PlayerPrefs.SetString("GameMode1", PlayerPrefs.GetString("GameMode"));
             SceneManager.LoadScene("LoadingClassic");
+        }
+    }
+
+    void Update()
+    {
+        // The back key during play only, not over the pause, shop or revive panels.
+        if (Input.GetKeyDown(KeyCode.Escape) && PlayerPrefs.GetString("ScreenName").Equals("ActionPhase"))
+        {
+            Instantiate(InitialHWPanel, parentTransform);
+            PlayerPrefs.SetString("ScreenName", "QuitDialog");
+            for (int i = 1; i <= 3; i++)
+            {
+                if (GameObject.FindWithTag("MovingItem" + i) != null)
+                {
+                    foreach (var x in GameObject.FindGameObjectWithTag("MovingItem" + i).GetComponentsInChildren<SpriteRenderer>())
+                    {
+                        x.material.color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
+                    }
+                }
+            }
+            Time.timeScale = 0;
         }
     }
 

@@ -19,36 +19,46 @@ public class InitialHWPanel : MonoBehaviour {
         // exist there.
         if (!PlayerPrefs.GetString("GameMode").Equals("MainMenu"))
         {
-            // FindGameObjectWithTag returns null when no object has the tag, so outside the main
-            // menu each tag must be present or this throws.
-            SpriteRenderer[] MovingItem1RendererArray = GameObject.FindGameObjectWithTag("MovingItem1").GetComponentsInChildren<SpriteRenderer>();
-
-            foreach (SpriteRenderer spriteRendererElement in MovingItem1RendererArray)
+            // A tray slot can be empty mid-turn, so each tag is checked before use, as in
+            // ControlGP.OpenIGM.
+            if (GameObject.FindWithTag("MovingItem1") != null)
             {
-                // Reading .material gives each renderer its own material instance, so only these
-                // renderers are changed.
-                spriteRendererElement.material.color = new Color(1f, 1f, 1f, 1f);
+                SpriteRenderer[] MovingItem1RendererArray = GameObject.FindGameObjectWithTag("MovingItem1").GetComponentsInChildren<SpriteRenderer>();
+
+                foreach (SpriteRenderer spriteRendererElement in MovingItem1RendererArray)
+                {
+                    // Reading .material gives each renderer its own material instance, so only these
+                    // renderers are changed.
+                    spriteRendererElement.material.color = new Color(1f, 1f, 1f, 1f);
+                }
             }
 
-            SpriteRenderer[] MovingItem2RendererArray = GameObject.FindGameObjectWithTag("MovingItem2").GetComponentsInChildren<SpriteRenderer>();
-
-            foreach (SpriteRenderer spriteRendererElement in MovingItem2RendererArray)
+            if (GameObject.FindWithTag("MovingItem2") != null)
             {
-                spriteRendererElement.material.color = new Color(1f, 1f, 1f, 1f);
+                SpriteRenderer[] MovingItem2RendererArray = GameObject.FindGameObjectWithTag("MovingItem2").GetComponentsInChildren<SpriteRenderer>();
+
+                foreach (SpriteRenderer spriteRendererElement in MovingItem2RendererArray)
+                {
+                    spriteRendererElement.material.color = new Color(1f, 1f, 1f, 1f);
+                }
             }
 
-            SpriteRenderer[] MovingItem3RendererArray = GameObject.FindGameObjectWithTag("MovingItem3").GetComponentsInChildren<SpriteRenderer>();
-
-            foreach (SpriteRenderer spriteRendererElement in MovingItem3RendererArray)
+            if (GameObject.FindWithTag("MovingItem3") != null)
             {
-                spriteRendererElement.material.color = new Color(1f, 1f, 1f, 1f);
+                SpriteRenderer[] MovingItem3RendererArray = GameObject.FindGameObjectWithTag("MovingItem3").GetComponentsInChildren<SpriteRenderer>();
+
+                foreach (SpriteRenderer spriteRendererElement in MovingItem3RendererArray)
+                {
+                    spriteRendererElement.material.color = new Color(1f, 1f, 1f, 1f);
+                }
             }
         }
 
-        // ScreenName changes only after the 0.15 s shrink finishes and the panel is destroyed.
+        // ScreenName changes only after the 0.15 s shrink finishes and the panel is destroyed; in
+        // play it goes back to "ActionPhase", so the back key works again.
         ExitTransform.DOScale(new Vector3(0f, 0f, 0f), 0.15f).OnComplete(() => { 
             Destroy(ExitTransform.gameObject);
-            PlayerPrefs.SetString("ScreenName", "MainMenu");
+            PlayerPrefs.SetString("ScreenName", PlayerPrefs.GetString("GameMode").Equals("MainMenu") ? "MainMenu" : "ActionPhase");
         });
 	}
 

@@ -252,6 +252,27 @@ namespace Tests
         }
 
         [Fact]
+        public void BackDuringPlayWithASlotEmptyOpensTheQuitDialogOverGreyedPiecesUntilCancel()
+        {
+            Mode("Classic");
+            Piece(1, "I1");
+            Do("drag 1 X99", "wait 1", "back");
+            Assert.Null(GameObject.FindWithTag("MovingItem3"));
+            Assert.True(Shown("QuitPanel(Clone)"));
+            Assert.Equal(0f, Time.timeScale);
+            Assert.Equal(0.5f, Tint(1));
+            Do("click ButtonCancelQuit");
+            Assert.Null(GameObject.Find("QuitPanel(Clone)"));
+            Assert.Equal(1f, Time.timeScale);
+            Assert.Equal(1f, Tint(2));
+            Do("back");
+            Assert.True(Shown("QuitPanel(Clone)"));
+            Do("click ButtonQuit");
+            Assert.True(Host.QuitCalled);
+            NoExceptions();
+        }
+
+        [Fact]
         public void SoundSettingsPersistAndEffectsPlayOnlyWhenOn()
         {
             Start(Played);

@@ -105,6 +105,7 @@ namespace Scenes
             gp.parentTransform = canvas;
             gp.IGMpanel = PauseMenu(gp);
             gp.Shoppanel = Prefabs.Shop(false);
+            gp.InitialHWPanel = Prefabs.QuitDialog();
             Ui.ExtButton(canvas, "ButtonPause", gp.OpenIGM, 60, 1220);
             Ui.ExtButton(canvas, "ButtonShop", gp.OpenShop, 660, 1220);
 

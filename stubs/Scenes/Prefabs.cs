@@ -210,7 +210,7 @@ namespace Scenes
         }
 
         /// <summary>
-        /// The quit dialog MainMenuControl opens on the back key (time stopped, so plain buttons).
+        /// The quit dialog MainMenuControl and ControlGP open on the back key (time stopped, so plain buttons).
         /// </summary>
         public static GameObject QuitDialog()
         {
