@@ -1,6 +1,7 @@
 // The example: the host's part (stands in for the device, the player's finger and the Unity player
 // loop). Builds the scenes, loads MainMenu and runs frames on commands read one per line from stdin:
 // click NAME | drag SLOT CELL | wait SECONDS | back | net off|wifi|carrier | show | quit
+// (click and drag are refused while a full-screen ad plays).
 // Settings from the environment: PLAYERPREFS_FILE (default playerprefs.txt), FB_USER_ID, FB_USER_NAME,
 // FB_FRIENDS (comma list), GAME_SERVER_URL (read by the scenes).
 using System;
@@ -9,6 +10,7 @@ using System.Globalization;
 using System.Linq;
 using Facebook.Unity;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using UnityEngine.Purchasing;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -18,7 +20,7 @@ namespace Example
     public static class Program
     {
         private const float Dt = 0.02f;
-        private static int logSeen, urlSeen, exceptionSeen;
+        private static int logSeen, urlSeen, exceptionSeen, soundSeen, adSeen, requestSeen, shareSeen;
 
         public static int Main(string[] args)
         {
@@ -91,6 +93,12 @@ namespace Example
 
         private static void Execute(string[] cmd)
         {
+            // A full-screen ad covers the game: no tap reaches it until the ad ends.
+            if (AdsHost.Playing && (cmd[0] == "click" || cmd[0] == "drag"))
+            {
+                Console.WriteLine("an ad is playing: no tap reaches the game (wait lets it end)");
+                return;
+            }
             switch (cmd[0])
             {
                 case "click":
@@ -245,7 +253,8 @@ namespace Example
                 GameObject piece = GameObject.FindGameObjectWithTag("MovingItem" + slot);
                 if (piece != null)
                 {
-                    tray.Add(slot + " " + piece.name);
+                    SpriteRenderer block = piece.GetComponentInChildren<SpriteRenderer>();
+                    tray.Add(slot + " " + piece.name + (block != null && block.material.color.r < 1f ? " (greyed)" : ""));
                 }
             }
             if (tray.Count > 0)
@@ -263,16 +272,30 @@ namespace Example
                 .Where(t => Visible(t) && (t.name.EndsWith("Panel") || t.name.EndsWith("Popup") || t.name.EndsWith("(Clone)")))
                 .Select(t => t.name).ToList();
             Console.WriteLine("panels: " + (panels.Count == 0 ? "-" : string.Join(", ", panels)));
+            List<string> buttons = All<Button>().Where(b => Visible(b.transform)).Select(b => b.gameObject.name).ToList();
+            Console.WriteLine("buttons: " + (buttons.Count == 0 ? "-" : string.Join(", ", buttons)));
             for (; urlSeen < Host.OpenedUrls.Count; urlSeen++)
             {
                 Console.WriteLine("opened url: " + Host.OpenedUrls[urlSeen]);
             }
+            bool music = SoundManager.instance != null && SoundManager.instance.musicLoop.isPlaying;
+            Console.WriteLine("sounds: " + Since(Host.Sounds, ref soundSeen) + "; music " + (music ? "playing" : "stopped"));
+            Console.WriteLine("ads shown: " + Since(AdsHost.Shown, ref adSeen));
+            Console.WriteLine("facebook app requests: " + Since(FBHost.AppRequests, ref requestSeen) + "; shared links: " + Since(FBHost.Shares, ref shareSeen));
             for (; logSeen < Host.Log.Count; logSeen++)
             {
                 Console.WriteLine("log: " + Host.Log[logSeen]);
             }
             Console.WriteLine("gems: " + PlayerPrefs.GetInt("TotalGems") + ", high scores: classic " + PlayerPrefs.GetInt("HighScoreClassic")
                 + ", survival " + PlayerPrefs.GetInt("HighScoreSurvival") + ", time attack " + PlayerPrefs.GetInt("HighScoreTimeAttack"));
+        }
+
+        // The entries added to a record since the last show, or "-".
+        private static string Since(List<string> record, ref int seen)
+        {
+            string added = string.Join(", ", record.Skip(seen));
+            seen = record.Count;
+            return added.Length == 0 ? "-" : added;
         }
 
         // E empty, F full, B bomb, D diamond; any other tag by its first letter.

@@ -244,7 +244,7 @@ namespace Tests
             Piece(3, "Sq9");
             Do("drag 1 X55", "wait 3");
             Assert.Equal("3", Text("Countdown"));
-            Do("click ButtonSkip");
+            Do("click ButtonSkip", "wait 6");
         }
 
         [Fact]

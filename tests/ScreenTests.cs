@@ -51,7 +51,7 @@ namespace Tests
         {
             Mode("Classic", () => { PlayerPrefs.SetInt("HighScoreClassic", 500); PlayerPrefs.SetInt("ClassicNumAchie", 1); PlayerPrefs.SetInt("HighScoreSurvival", 900); }, 3);
             Doom(1, 2, 3);
-            Do("wait 8");
+            Do("wait 14");
             Assert.Equal("GameOver", Scene());
             Assert.Equal("19", Text("CurrentScore"));
             Assert.Equal("500", Text("HighScore"));
@@ -74,7 +74,7 @@ namespace Tests
         {
             Mode("Classic", () => { PlayerPrefs.SetInt("HighScoreClassic", 10); PlayerPrefs.SetInt("ClassicNumAchie", 1); }, 3);
             Doom(1, 2, 3);
-            Do("wait 8", "click ButtonClaimClassic");
+            Do("wait 14", "click ButtonClaimClassic");
             Assert.Equal(5, PlayerPrefs.GetInt("TotalGems"));
             Assert.Equal("19 / 1000", Child("PanelClassic").Find("Progress/ProgressText").GetComponent<Text>().text);
             NoExceptions();

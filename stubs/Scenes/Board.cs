@@ -72,8 +72,8 @@ namespace Scenes
                 "clearobject", Art.Clip("clearLine"), "gameoverMusic", Art.Clip("gameOver"),
                 "countdownSound", Art.Clip("countdown"), "effect_sprite1", Art.Sprite("effect1"),
                 "effect_sprite2", Art.Sprite("effect2"), "destroyBlockFx", Prefabs.Effect("DestroyBlockFx"),
-                "goodPrefab", Prefabs.Effect("Good"), "greatPrefab", Prefabs.Effect("Great"),
-                "awesomePrefab", Prefabs.Effect("Awesome"), "panel", frame, "Rivivepanel", Prefabs.Revive(),
+                "goodPrefab", Prefabs.Effect("Good", 1f), "greatPrefab", Prefabs.Effect("Great", 1f),
+                "awesomePrefab", Prefabs.Effect("Awesome", 1f), "panel", frame, "Rivivepanel", Prefabs.Revive(),
                 "TextBlock", Prefabs.TextBlock(), "parentTransform", canvas);
             if (mode == "Classic")
             {

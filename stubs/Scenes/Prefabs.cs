@@ -148,13 +148,18 @@ namespace Scenes
             });
         }
 
-        // Images with no script: the combo banners, the block-break effect and the flying gem.
-        public static GameObject Effect(string name)
+        // Images with no script: the combo banners, the block-break effect and the flying gem. Given
+        // `seconds`, the effect ends itself once played (the combo banners, which no script destroys).
+        public static GameObject Effect(string name, float seconds = 0f)
         {
             return Cached(name, () =>
             {
                 GameObject root = Host.Prefab(name);
                 root.AddComponent<Image>().sprite = Art.Sprite(name);
+                if (seconds > 0f)
+                {
+                    root.AddComponent<EffectEnd>().seconds = seconds;
+                }
                 return root;
             });
         }
@@ -341,6 +346,24 @@ namespace Scenes
             Ui.Image(progress, "Bar", Art.Sprite("bar"));
             Ui.Text(progress, "ProgressText", "");
             return card;
+        }
+    }
+
+    /// <summary>
+    /// The end of a short effect (the prefab's animation): destroys its object once `seconds` of game time
+    /// have run.
+    /// </summary>
+    internal class EffectEnd : MonoBehaviour
+    {
+        public float seconds;
+
+        void Update()
+        {
+            seconds -= Time.deltaTime;
+            if (seconds <= 0f)
+            {
+                Destroy(gameObject);
+            }
         }
     }
 }

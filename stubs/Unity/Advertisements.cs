@@ -1,24 +1,27 @@
 // Stand-in for Unity Ads (UnityEngine.Advertisements): banner, interstitial and rewarded placements without
 // any network. An ad is ready unless AdsHost.Ready is false; a shown ad plays for AdsHost.AdSeconds of
-// unscaled time and then ends Finished. AdsHost records the placements shown.
+// unscaled time and then ends Finished. AdsHost records the placements shown and whether a full-screen ad plays.
 using System;
 using System.Collections.Generic;
 
 namespace UnityEngine.Advertisements
 {
     /// <summary>
-    /// The host's side: whether ads can be shown, how long one plays, and the placements shown.
+    /// The host's side: whether ads can be shown, how long one plays, whether one is playing, and the
+    /// placements shown.
     /// </summary>
     public static class AdsHost
     {
         public static bool Ready = true;
         public static float AdSeconds = 6;
+        public static bool Playing;
         public static readonly List<string> Shown = new List<string>();
 
         public static void Reset()
         {
             Ready = true;
             AdSeconds = 6;
+            Playing = false;
             Shown.Clear();
         }
     }
@@ -65,8 +68,10 @@ namespace UnityEngine.Advertisements
             }
 
             AdsHost.Shown.Add(placementId);
+            AdsHost.Playing = true;
             Host.Schedule(AdsHost.AdSeconds, () =>
             {
+                AdsHost.Playing = false;
                 if (callback != null)
                 {
                     callback(ShowResult.Finished);
