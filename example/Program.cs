@@ -3,7 +3,7 @@
 // click NAME | drag SLOT CELL | wait SECONDS | back | net off|wifi|carrier | show | quit
 // (click and drag are refused while a full-screen ad plays).
 // Settings from the environment: PLAYERPREFS_FILE (default playerprefs.txt), FB_USER_ID, FB_USER_NAME,
-// FB_FRIENDS (comma list), GAME_SERVER_URL (read by the scenes).
+// FB_FRIENDS (comma list), GAME_SERVER_URL and GAME_SERVER_HASH (read by the scenes).
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -55,10 +55,9 @@ public class ControlGP : MonoBehaviour
 
     public void OpenIGM()
     {
-        // Instantiate returns a new copy, but the scale tween targets the prefab asset IGMpanel,
-        // not the spawned panel.
-        Instantiate(IGMpanel, parentTransform);
-        IGMpanel.transform.DOScale(new Vector3(1f, 1f, 1f), 0.2f);
+        // The scale tween targets the spawned panel, not the prefab asset IGMpanel.
+        GameObject igm = Instantiate(IGMpanel, parentTransform);
+        igm.transform.DOScale(new Vector3(1f, 1f, 1f), 0.2f);
         PlayerPrefs.SetString("ScreenName", "IGM");
 
         // control Music and sfx button

@@ -136,12 +136,10 @@ public class ControlLeaderboard : MonoBehaviour {
     {
         
         
-            // classicList is shared by all three loaders, so it is emptied before each parse.
-            classicList.Clear();
             WWWForm form = new WWWForm();
             form.AddField("action", "get_lbClassic");
             form.AddField("userId", PlayerPrefs.GetString("userId"));
-            form.AddField("hash", "mySecrectHash");
+            form.AddField("hash", FacebookControl.instanceFB.serverHash);
 
             string url = FacebookControl.instanceFB.serverURL;
 
@@ -150,6 +148,9 @@ public class ControlLeaderboard : MonoBehaviour {
             url,
             form);
             yield return w;
+            // classicList is shared by all three loaders, so it is emptied once the reply is in,
+            // right before each parse.
+            classicList.Clear();
 
             //Split data received from server
             string[] received_data = Regex.Split(w.text, "</next>");
@@ -233,11 +234,10 @@ public class ControlLeaderboard : MonoBehaviour {
     IEnumerator getLBSurvival()
     {
             
-            classicList.Clear();
             WWWForm form = new WWWForm();
             form.AddField("action", "get_lbSurvival");
             form.AddField("userId", PlayerPrefs.GetString("userId"));
-            form.AddField("hash", "mySecrectHash");
+            form.AddField("hash", FacebookControl.instanceFB.serverHash);
 
             string url = FacebookControl.instanceFB.serverURL;
 
@@ -246,6 +246,7 @@ public class ControlLeaderboard : MonoBehaviour {
             url,
             form);
             yield return w;
+            classicList.Clear();
 
             //Split data received from server
             string[] received_data = Regex.Split(w.text, "</next>");
@@ -312,13 +313,10 @@ public class ControlLeaderboard : MonoBehaviour {
     IEnumerator getLBTime()
     {
             
-            // Clearing classicList here also wipes entries from another loader if two of them run
-            // at the same time.
-            classicList.Clear();
             WWWForm form = new WWWForm();
             form.AddField("action", "get_lbTime");
             form.AddField("userId", PlayerPrefs.GetString("userId"));
-            form.AddField("hash", "mySecrectHash");
+            form.AddField("hash", FacebookControl.instanceFB.serverHash);
 
             string url = FacebookControl.instanceFB.serverURL;
 
@@ -327,6 +325,7 @@ public class ControlLeaderboard : MonoBehaviour {
             url,
             form);
             yield return w;
+            classicList.Clear();
 
             //Split data received from server
             string[] received_data = Regex.Split(w.text, "</next>");

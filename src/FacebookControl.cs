@@ -16,6 +16,11 @@ public class FacebookControl : MonoBehaviour
     /// </summary>
     public string serverURL;
 
+    /// <summary>
+    /// The hash the leaderboard requests carry, set by the scene from the GAME_SERVER_HASH setting.
+    /// </summary>
+    public string serverHash;
+
     void Awake()
     {
         if (instanceFB == null)

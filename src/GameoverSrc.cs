@@ -241,8 +241,8 @@ public class GameoverSrc : MonoBehaviour
 
         WWW w = new WWW(url, form);
         yield return w;
-        // A reply with fewer than four fields makes later indexes throw and stops the coroutine
-        // partway.
+        // Index 0 always exists after the split; each later field is read only if the reply
+        // holds it.
         string[] received_data = System.Text.RegularExpressions.Regex.Split(w.text, "</next>");
         int bombAchievement = 0;
         int classicAchievement = 0;
@@ -283,7 +283,7 @@ public class GameoverSrc : MonoBehaviour
         }
 
 
-        if (int.TryParse(received_data[1], out bombAchievement))
+        if (received_data.Length > 1 && int.TryParse(received_data[1], out bombAchievement))
         {
             if (bombAchievement < 16)
             {
@@ -312,7 +312,7 @@ public class GameoverSrc : MonoBehaviour
             }
         }
 
-        if (int.TryParse(received_data[2], out classicAchievement))
+        if (received_data.Length > 2 && int.TryParse(received_data[2], out classicAchievement))
         {
             if (classicAchievement < 16)
             {
@@ -341,7 +341,7 @@ public class GameoverSrc : MonoBehaviour
             }
         }
 
-        if (int.TryParse(received_data[3], out rushAchievement))
+        if (received_data.Length > 3 && int.TryParse(received_data[3], out rushAchievement))
         {
             if (rushAchievement < 16)
             {

@@ -24,6 +24,7 @@ namespace Scenes
 
             FacebookControl facebook = Ui.Obj(null, "FacebookControl").AddComponent<FacebookControl>();
             facebook.serverURL = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
+            facebook.serverHash = Environment.GetEnvironmentVariable("GAME_SERVER_HASH");
             Ui.Obj(null, "APIHelper").AddComponent<APIHelper>();
             MyIAPManager store = Ui.Obj(null, "MyIAPManager").AddComponent<MyIAPManager>();
             store.idPackage1 = Game.ProductIds[0];
