@@ -65,8 +65,8 @@ public class ControllTimeAttackCountDown : MonoBehaviour {
 						spriteRenderer.material.color = new Color (0.5f, 0.5f, 0.5f, 0.5f);
 					}
 
-					Instantiate (Rivivepanel, parentTransform);
-					Rivivepanel.transform.DOScale(new Vector3(1f, 1f, 1f), 0.2f);
+					GameObject revive = Instantiate (Rivivepanel, parentTransform);
+					revive.transform.DOScale(new Vector3(1f, 1f, 1f), 0.2f);
 					PlayerPrefs.SetString ("ScreenName", "Revival");
 					// Each revive offer costs 5 more gems than the last: 5, 10, 15 and so on.
 					LoadDataClassic.riviveTimes++;

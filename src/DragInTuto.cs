@@ -94,14 +94,20 @@ public class DragInTuto : MonoBehaviour
     }
 
     /// <summary>
-    /// Hides the hand hint. In the normal path it waits 6 s, the length of three 2 s loops. When
-    /// isKillSequeen is set, it hides at once and resets the flag.
+    /// Hides the hand hint. In the normal path it waits 6 s, the length of three 2 s loops, and
+    /// leaves a hint that a later step started meanwhile to its own timer. When isKillSequeen is
+    /// set, it hides at once and resets the flag.
     /// </summary>
     IEnumerator Wait1Second()
     {
         if(isKillSequeen == false)
         {
+            Sequence shown = mysequence;
             yield return new WaitForSeconds(6);
+            if (shown != mysequence)
+            {
+                yield break;
+            }
             // Scaled to 0 instead of deactivated, so later DOScale calls can show it again.
             handTransform.DOScale(new Vector3(0, 0, 0), 0.01f);
             mysequence.Kill(false);

@@ -508,8 +508,8 @@ public class DragPrefabsSurvival : MonoBehaviour
                         {
                             spr.material.color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
                         }
-                        Instantiate(Rivivepanel, parentTransform);
-                        Rivivepanel.transform.DOScale(new Vector3(1, 1, 1), 0.2f);
+                        GameObject revive = Instantiate(Rivivepanel, parentTransform);
+                        revive.transform.DOScale(new Vector3(1, 1, 1), 0.2f);
                         PlayerPrefs.SetString("ScreenName", "Revival");
                         LoadDataClassic.riviveTimes++;
                         // The revive cost shown is 5 times the number of revives so far: 5 the
@@ -523,10 +523,15 @@ public class DragPrefabsSurvival : MonoBehaviour
                 // into the next drop.
                 times = 0;
 
-                // Runs on every release that takes this branch. Because timesMoving only grows
-                // when a piece is dropped, a release with no piece repeats the check for the
-                // current count.
-                if (timesMoving % 5 == 0)
+                // Bombs and diamonds are planted, and bombs tick, on drops only: a release with no
+                // piece held ends here.
+                if (currentObj == null)
+                {
+                    return;
+                }
+
+                // Every fifth drop plants a bomb on a filled cell, if the board has one.
+                if (timesMoving % 5 == 0 && GameObject.FindGameObjectsWithTag("FullSlot").Length > 0)
                 {
                     listFullPlaceholder = GameObject.FindGameObjectsWithTag("FullSlot");
 
@@ -544,7 +549,7 @@ public class DragPrefabsSurvival : MonoBehaviour
                     // Every 10th drop also turns a filled cell into a diamond. The FullSlot list
                     // is fetched again because the cell that just became a bomb no longer has that
                     // tag.
-                    if (timesMoving % 10 == 0)
+                    if (timesMoving % 10 == 0 && GameObject.FindGameObjectsWithTag("FullSlot").Length > 0)
                     {
                         listFullPlaceholder = GameObject.FindGameObjectsWithTag("FullSlot");
                         randomNum = UnityEngine.Random.Range(0, listFullPlaceholder.Length);
@@ -552,7 +557,7 @@ public class DragPrefabsSurvival : MonoBehaviour
                         listFullPlaceholder[randomNum].tag = "Diamond";
                     }
                 }
-                // Every bomb on the board loses one step per release. When a counter reaches 0,
+                // Every bomb on the board loses one step per drop. When a counter reaches 0,
                 // the same revive flow as a blocked tray starts.
                 foreach (GameObject bombObj in GameObject.FindGameObjectsWithTag("Bomb"))
                 {
@@ -586,8 +591,8 @@ public class DragPrefabsSurvival : MonoBehaviour
                         {
                             spr.material.color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
                         }
-                        Instantiate(Rivivepanel, parentTransform);
-                        Rivivepanel.transform.DOScale(new Vector3(1, 1, 1), 0.2f);
+                        GameObject revive = Instantiate(Rivivepanel, parentTransform);
+                        revive.transform.DOScale(new Vector3(1, 1, 1), 0.2f);
                         PlayerPrefs.SetString("ScreenName", "Revival");
                         LoadDataClassic.riviveTimes++;
                         GameObject.Find("RiviveDiamond").GetComponent<Text>().text = "" + (5 * LoadDataClassic.riviveTimes);

@@ -638,14 +638,15 @@ public class DragPrefabsTime : MonoBehaviour
                     }
                     StartCoroutine(Wait4Second(LoadDataClassic.ClassicScore));
 
-                    // Gems are credited only in the tween callback. Here eatGems is read when the
-                    // tween ends, not when it starts. jewelFly is created by the clear that
-                    // collected the diamond.
+                    // Gems are credited only in the tween callback, with the count this drop
+                    // collected (the next release resets eatGems). jewelFly is created by the clear
+                    // that collected the diamond.
                     if (eatGems > 0)
                     {
+                        int gems = eatGems;
                         jewelFly.GetComponent<RectTransform>().DOAnchorPos(targetJewel, .2f).OnComplete(() =>
                   {
-                      PlayerPrefs.SetInt("TotalGems", PlayerPrefs.GetInt("TotalGems") + eatGems);
+                      PlayerPrefs.SetInt("TotalGems", PlayerPrefs.GetInt("TotalGems") + gems);
                       GameObject.Find("TotalGems").GetComponent<Text>().text = string.Empty + PlayerPrefs.GetInt("TotalGems");
                       // Flags the new gem total for a later save or post elsewhere in the game.
                       PlayerPrefs.SetInt("SaveToPost", 1);
@@ -682,8 +683,8 @@ public class DragPrefabsTime : MonoBehaviour
                         {
                             element.material.color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
                         }
-                        Instantiate(Rivivepanel, parentTransform);
-                        Rivivepanel.transform.DOScale(new Vector3(1, 1, 1), .2f);
+                        GameObject revive = Instantiate(Rivivepanel, parentTransform);
+                        revive.transform.DOScale(new Vector3(1, 1, 1), .2f);
                         PlayerPrefs.SetString("ScreenName", "Revival");
                         LoadDataClassic.riviveTimes++;
                         // The revive cost grows with each use: 5 × the revive count, so the first
@@ -703,9 +704,9 @@ public class DragPrefabsTime : MonoBehaviour
                 // count.
                 times = 0;
                 // Every tenth successful drop, one random filled cell becomes a diamond. Its tag
-                // changes to Diamond, and clearing its line later collects it. A failed drop does
-                // not increase timesMoving, so the same multiple of 10 is seen again.
-                if (timesMoving % 10 == 0)
+                // changes to Diamond, and clearing its line later collects it. A release with no
+                // piece held, or a board left with no filled cell, plants none.
+                if (timesMoving % 10 == 0 && currentObj != null && GameObject.FindGameObjectsWithTag("FullSlot").Length > 0)
                 {
                     listFullPlaceholder = GameObject.FindGameObjectsWithTag("FullSlot");
                     // Random.Range with ints excludes the upper bound, so indices run from 0 to

@@ -152,9 +152,8 @@ public class ReviveControl : MonoBehaviour
 					// countdown texts are blanked so no bomb stays armed.
 					foreach (GameObject bomb in GameObject.FindGameObjectsWithTag("Bomb"))
 					{
-						// This path uses listSpritePublic[2], while the ad path further down uses
-						// listSpritePublic[1].
-						bomb.GetComponent<Image>().sprite = LoadDataClassic.listSpritePublic[2];
+						// The same sprite as the ad paths further down give them.
+						bomb.GetComponent<Image>().sprite = LoadDataClassic.listSpritePublic[1];
 						bomb.tag = "FullSlot";
 					}
 					foreach (GameObject text in GameObject.FindGameObjectsWithTag("TextSurvival"))

@@ -13,9 +13,9 @@ public class ScoreBlock : MonoBehaviour
     private Text text;
     public Transform TextTransform;
     /// <summary>
-    /// Static, so a newer block replaces the reference; Kill then stops only the latest sequence.
+    /// Each block's own sequence, killed when that block ends.
     /// </summary>
-    public static Sequence mysequence;
+    public Sequence mysequence;
     // Use this for initialization
     private void Awake()
     {

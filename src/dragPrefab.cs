@@ -136,11 +136,11 @@ public class dragPrefab : MonoBehaviour
             // below y 200 and near that slot's x.
             if (GameObject.FindGameObjectWithTag("MovingItem1") != null)
             {
-                SoundManager.instance.Play1Song(block1Select);
                 float x = GameObject.FindGameObjectWithTag("MovingItem1").gameObject.transform.localPosition.x;
 
                 if (mY < 200 && mX - x < 50 && mX - x > -50)
                 {
+                    SoundManager.instance.Play1Song(block1Select);
                     currentObj = GameObject.FindGameObjectWithTag("MovingItem1").gameObject;
                     currentSprite = currentObj.transform.GetChild(0).GetComponent<SpriteRenderer>().sprite;
 
@@ -153,12 +153,11 @@ public class dragPrefab : MonoBehaviour
 
             if (GameObject.FindGameObjectWithTag("MovingItem2") != null)
             {
-                SoundManager.instance.Play1Song(block2Select);
-
                 float x2 =
                     GameObject.FindGameObjectWithTag("MovingItem2").gameObject.transform.localPosition.x;
                 if (mY < 200 && mX - x2 < 50 && mX - x2 > -50)
                 {
+                    SoundManager.instance.Play1Song(block2Select);
                     currentObj = GameObject.FindGameObjectWithTag("MovingItem2").gameObject;
 
                     currentSprite = currentObj.transform.GetChild(0).GetComponent<SpriteRenderer>().sprite;
@@ -170,11 +169,11 @@ public class dragPrefab : MonoBehaviour
 
             if (GameObject.FindGameObjectWithTag("MovingItem3") != null)
             {
-                SoundManager.instance.Play1Song(block3Select);
                 float x3 =
                     GameObject.FindGameObjectWithTag("MovingItem3").gameObject.transform.localPosition.x;
                 if (mY < 200 && mX - x3 < 50 && mX - x3 > -50)
                 {
+                    SoundManager.instance.Play1Song(block3Select);
                     currentObj = GameObject.FindGameObjectWithTag("MovingItem3").gameObject;
                     currentSprite = currentObj.transform.GetChild(0).GetComponent<SpriteRenderer>().sprite;
                     originPos =
@@ -718,9 +717,10 @@ public class dragPrefab : MonoBehaviour
 
                 times = 0;
 
-                // Every 10th placement turns one random filled cell into a gem cell. The gem is
-                // only a sprite, found again when the cell's line is cleared.
-                if (timesMoving % 10 == 0)
+                // Every 10th placement turns one random filled cell into a gem cell, once: a
+                // release with no block held adds none. The gem is only a sprite, found again when
+                // the cell's line is cleared.
+                if (timesMoving % 10 == 0 && currentObj != null)
                 {
                     listFullPlaceholder = GameObject.FindGameObjectsWithTag("FullSlot");
                     if (listFullPlaceholder.Length > 0)
@@ -796,8 +796,8 @@ public class dragPrefab : MonoBehaviour
         }
 
         yield return new WaitForSeconds(2);
-        Instantiate(Rivivepanel, parentTransform);
-        Rivivepanel.transform.DOScale(new Vector3(1f, 1f, 1f), .2f);
+        GameObject revive = Instantiate(Rivivepanel, parentTransform);
+        revive.transform.DOScale(new Vector3(1f, 1f, 1f), .2f);
 
         PlayerPrefs.SetString("ScreenName", "Revival");
         // Revive cost rises by 5 diamonds each time: first 5, then 10, then 15.

@@ -133,12 +133,17 @@ namespace Tests
             Assert.Equal("0", Text(bomb));
             Assert.True(Shown("RevivePanel(Clone)"));
             Assert.Equal("5", Text("RiviveDiamond"));
+            GameObject kept = GameObject.FindGameObjectsWithTag("Bomb").First(b => int.Parse(b.name.Substring(1)) < 70);
 
             Do("click ButtonRivive", "wait 1");
             Assert.Empty(GameObject.FindGameObjectsWithTag("Bomb"));
+            Assert.Equal(LoadDataClassic.listSpritePublic[1], kept.GetComponent<Image>().sprite);
             Assert.Equal("", Text(bomb));
             Assert.Equal(0, PlayerPrefs.GetInt("TotalGems"));
             Assert.False(Shown("RevivePanel(Clone)"));
+            Stuck();
+            Do("wait 1");
+            Assert.True(Shown("RevivePanel(Clone)"));
             NoExceptions();
         }
 

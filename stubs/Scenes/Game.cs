@@ -18,9 +18,9 @@ namespace Scenes
 
         /// <summary>
         /// Registers the scenes MainMenu, LoadingClassic, Classic, Survival, TimeAttack, Tutorial and GameOver
-        /// and the achievement cards (once per process; Host.Reset keeps them), then asks for MainMenu. Like any
-        /// LoadScene, the switch happens at the end of a frame: the host must then call Host.Frame() (or
-        /// Host.Run) for MainMenu to be built and woken.
+        /// and the achievement cards (once per process; Host.Reset keeps them), drops the prefab assets a run
+        /// may have changed, then asks for MainMenu. Like any LoadScene, the switch happens at the end of a
+        /// frame: the host must then call Host.Frame() (or Host.Run) for MainMenu to be built and woken.
         /// </summary>
         public static void Start()
         {
@@ -39,6 +39,7 @@ namespace Scenes
                     registered = true;
                 }
             }
+            Prefabs.Reload();
             SceneManager.LoadScene("MainMenu");
         }
     }

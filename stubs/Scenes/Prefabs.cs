@@ -1,6 +1,7 @@
 // Stand-in for the Unity editor's prefab files: the 27 pieces, the popups the scripts instantiate (shop, revive,
 // connection notice, quit dialog, score text, effects) and the achievement cards loaded through Resources.
-// Prefabs are assets (Host.Prefab): outside every scene, built once per process and kept by Host.Reset.
+// Prefabs are assets (Host.Prefab): outside every scene, built afresh at each start of the game (Game.Start), so
+// a change a script makes to an asset lasts until the next start, as in a Unity player.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -47,6 +48,14 @@ namespace Scenes
 
         static readonly object gate = new object();
         static readonly Dictionary<string, GameObject> cache = new Dictionary<string, GameObject>();
+
+        internal static void Reload()
+        {
+            lock (gate)
+            {
+                cache.Clear();
+            }
+        }
 
         static GameObject Cached(string key, System.Func<GameObject> make)
         {
@@ -193,7 +202,8 @@ namespace Scenes
         }
 
         /// <summary>
-        /// The revive panel: cost, countdown, revive with gems, skip, continue with an ad.
+        /// The revive panel, hidden at scale 0 until the script that opens it tweens the copy up: cost,
+        /// countdown, revive with gems, skip, continue with an ad.
         /// </summary>
         public static GameObject Revive()
         {
@@ -202,6 +212,7 @@ namespace Scenes
                 GameObject root = Host.Prefab("RevivePanel");
                 root.AddComponent<Image>().sprite = Art.Sprite("panel");
                 root.transform.localPosition = new Vector3(360, 640, 0);
+                root.transform.localScale = Vector3.zero;
                 ReviveControl revive = root.AddComponent<ReviveControl>();
                 Ui.Set(revive, "RiviveTransform", root.transform, "effect_sprite1", Art.Sprite("effect1"),
                     "effect_sprite2", Art.Sprite("effect2"), "Shoppanel", Shop(true));
