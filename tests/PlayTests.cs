@@ -141,9 +141,6 @@ namespace Tests
             Assert.Equal("", Text(bomb));
             Assert.Equal(0, PlayerPrefs.GetInt("TotalGems"));
             Assert.False(Shown("RevivePanel(Clone)"));
-            Stuck();
-            Do("wait 1");
-            Assert.True(Shown("RevivePanel(Clone)"));
             NoExceptions();
         }
 

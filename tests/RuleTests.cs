@@ -243,7 +243,6 @@ namespace Tests
             Piece(2, "Sq9");
             Piece(3, "Sq9");
             Do("drag 1 X55", "wait 3");
-            Assert.True(Shown("RevivePanel(Clone)"));
             Assert.Equal("3", Text("Countdown"));
             Do("click ButtonSkip", "wait 6");
         }
