@@ -706,15 +706,18 @@ public class DragPrefabsTime : MonoBehaviour
                 // Every tenth successful drop, one random filled cell becomes a diamond. Its tag
                 // changes to Diamond, and clearing its line later collects it. A release with no
                 // piece held, or a board left with no filled cell, plants none.
-                if (timesMoving % 10 == 0 && currentObj != null && GameObject.FindGameObjectsWithTag("FullSlot").Length > 0)
+                if (timesMoving % 10 == 0 && currentObj != null)
                 {
                     listFullPlaceholder = GameObject.FindGameObjectsWithTag("FullSlot");
-                    // Random.Range with ints excludes the upper bound, so indices run from 0 to
-                    // Length - 1.
-                    int random = UnityEngine.Random.Range(0, listFullPlaceholder.Length);
+                    if (listFullPlaceholder.Length > 0)
+                    {
+                        // Random.Range with ints excludes the upper bound, so indices run from 0 to
+                        // Length - 1.
+                        int random = UnityEngine.Random.Range(0, listFullPlaceholder.Length);
 
-                    listFullPlaceholder[random].GetComponent<Image>().sprite = diamond_sprite;
-                    listFullPlaceholder[random].tag = "Diamond";
+                        listFullPlaceholder[random].GetComponent<Image>().sprite = diamond_sprite;
+                        listFullPlaceholder[random].tag = "Diamond";
+                    }
                 }
             }
             else
