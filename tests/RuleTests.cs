@@ -172,11 +172,7 @@ namespace Tests
         public void MidTurnPanelsAndRevivesRunCleanAndThePriceRisesByFive()
         {
             Mode("Classic", () => PlayerPrefs.SetInt("TotalGems", 15));
-            Board(Cells(i => !Lone(i)));
-            Piece(1, "I1");
-            Piece(2, "Sq9");
-            Piece(3, "Sq9");
-            Do("drag 1 X55", "wait 3");
+            StuckOnOneCell();
             Assert.Equal("5", Text("RiviveDiamond"));
             Do("click ViewAdsBtn", "wait 7");
             Assert.Equal(0, PlayerPrefs.GetInt("PressAds"));
@@ -235,14 +231,20 @@ namespace Tests
             NoExceptions();
         }
 
-        // Drops a single cell on a board where nothing else fits, waits into the revive countdown, then skips.
-        static void StuckThenSkip()
+        // Drops a single cell on a board where nothing else fits and waits into the revive countdown.
+        static void StuckOnOneCell()
         {
             Board(Cells(i => !Lone(i)));
             Piece(1, "I1");
             Piece(2, "Sq9");
             Piece(3, "Sq9");
             Do("drag 1 X55", "wait 3");
+        }
+
+        // Stuck as above, then skips the revive.
+        static void StuckThenSkip()
+        {
+            StuckOnOneCell();
             Assert.Equal("3", Text("Countdown"));
             Do("click ButtonSkip", "wait 6");
         }
