@@ -185,7 +185,7 @@ public class ControlLeaderboard : MonoBehaviour {
             {
                 GameObject newUserLB;
                
-                newUserLB = (GameObject)Instantiate(ListItemPrefab);
+                newUserLB = Instantiate(ListItemPrefab);
                 
                 
                     // Ranks 1 to 3 use ListPosImg[0] to [2], so that array needs at least three
@@ -272,7 +272,7 @@ public class ControlLeaderboard : MonoBehaviour {
             foreach(UserModel us in classicList)
             {
                 
-                GameObject newUserLB = (GameObject)Instantiate(ListItemPrefab);
+                GameObject newUserLB = Instantiate(ListItemPrefab);
                 
                 
                    switch(us.userRank)
@@ -353,7 +353,7 @@ public class ControlLeaderboard : MonoBehaviour {
             {
                 GameObject newUserLB;
                 
-                newUserLB = (GameObject)Instantiate(ListItemPrefab);
+                newUserLB = Instantiate(ListItemPrefab);
                 
                 
                     switch(us.userRank)

@@ -609,7 +609,7 @@ public class DragPrefabsTime : MonoBehaviour
                             int randomnumber = UnityEngine.Random.Range(0, 10);
                             if (randomnumber > 5)
                             {
-                                GameObject go = Instantiate(goodPrefab) as GameObject;
+                                GameObject go = Instantiate(goodPrefab);
                                 go.transform.SetParent(transform);
                                 go.transform.localScale = Vector3.one;
                                 go.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
@@ -618,7 +618,7 @@ public class DragPrefabsTime : MonoBehaviour
                         if (times == 2)
                         {
                             panel.DOShakeAnchorPos(.05f, 5, 90, 90, false, true).SetLoops(7);
-                            GameObject go = Instantiate(greatPrefab) as GameObject;
+                            GameObject go = Instantiate(greatPrefab);
                             go.transform.SetParent(transform);
                             go.transform.localScale = Vector3.one;
                             go.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
@@ -626,7 +626,7 @@ public class DragPrefabsTime : MonoBehaviour
                         if (times >= 3)
                         {
                             panel.DOShakeAnchorPos(.05f, 5, 120, 90, false, true).SetLoops(10);
-                            GameObject go = Instantiate(awesomePrefab) as GameObject;
+                            GameObject go = Instantiate(awesomePrefab);
                             go.transform.SetParent(transform);
                             go.transform.localScale = Vector3.one;
                             go.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
@@ -750,7 +750,7 @@ public class DragPrefabsTime : MonoBehaviour
             // jewelFly, and only the last one is kept in the field for the tween.
             if (imageSolt.sprite == diamond_sprite)
             {
-                jewelFly = Instantiate(jewelClone) as GameObject;
+                jewelFly = Instantiate(jewelClone);
                 jewelFly.transform.localScale = Vector3.one;
                 jewelFly.GetComponent<RectTransform>().anchoredPosition = imageSolt.GetComponent<RectTransform>().anchoredPosition;
                 eatGems++;
@@ -790,7 +790,7 @@ public class DragPrefabsTime : MonoBehaviour
             string nameSlot = "X" + i;
             if (GameObject.Find(nameSlot).GetComponent<Image>().sprite == diamond_sprite)
             {
-                jewelFly = Instantiate(jewelClone) as GameObject;
+                jewelFly = Instantiate(jewelClone);
                 jewelFly.transform.localScale = Vector3.one;
                 jewelFly.GetComponent<RectTransform>().anchoredPosition = GameObject.Find(nameSlot).GetComponent<RectTransform>().anchoredPosition;
                 eatGems++;
@@ -805,7 +805,7 @@ public class DragPrefabsTime : MonoBehaviour
             string nameSlot = "X" + i;
             if (GameObject.Find(nameSlot).GetComponent<Image>().sprite == diamond_sprite)
             {
-                jewelFly = Instantiate(jewelClone) as GameObject;
+                jewelFly = Instantiate(jewelClone);
                 jewelFly.transform.localScale = Vector3.one;
                 jewelFly.GetComponent<RectTransform>().anchoredPosition = GameObject.Find(nameSlot).GetComponent<RectTransform>().anchoredPosition;
                 eatGems++;
@@ -849,7 +849,7 @@ public class DragPrefabsTime : MonoBehaviour
             string nameSlot = "X" + i;
             if (GameObject.Find(nameSlot).GetComponent<Image>().sprite == diamond_sprite)
             {
-                jewelFly = Instantiate(jewelClone) as GameObject;
+                jewelFly = Instantiate(jewelClone);
                 jewelFly.transform.localScale = Vector3.one;
                 jewelFly.GetComponent<RectTransform>().anchoredPosition = GameObject.Find(nameSlot).GetComponent<RectTransform>().anchoredPosition;
                 eatGems++;
@@ -1817,7 +1817,7 @@ public class DragPrefabsTime : MonoBehaviour
     IEnumerator Wait(string nameObj)
     {
         // Effect when a block is destroyed
-        GameObject go = Instantiate(destroyBlockFx) as GameObject;
+        GameObject go = Instantiate(destroyBlockFx);
         go.transform.localScale = Vector3.one;
         go.transform.position = GameObject.Find(nameObj).transform.position;
         yield return new WaitForSeconds(.2f);

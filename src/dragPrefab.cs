@@ -630,7 +630,7 @@ public class dragPrefab : MonoBehaviour
                             // can be chosen.
                             objAddnew = listObj[Random.Range(0, listObj.Count)];
                             string temp = objAddnew.transform.name;
-                            objAddnew = (GameObject) Instantiate(objAddnew, parentBlock);
+                            objAddnew = Instantiate(objAddnew, parentBlock);
                             // Instantiate adds "(Clone)" to the name. The name is restored because
                             // the drop switch and CheckBlur match on exact names.
                             objAddnew.transform.name = temp;
@@ -668,7 +668,7 @@ public class dragPrefab : MonoBehaviour
                             if (rand > 5)
                             {
                                 GameObject go =
-                                    Instantiate(goodPrefab) as GameObject;
+                                    Instantiate(goodPrefab);
                                 go.transform.SetParent(transform);
                                 go.transform.localScale = Vector3.one;
                                 go.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
@@ -678,7 +678,7 @@ public class dragPrefab : MonoBehaviour
                         if (times == 2)
                         {
                             panel.DOShakeAnchorPos(.05f, 5, 90, 90, false, true).SetLoops(7);
-                            GameObject go = Instantiate(greatPrefab) as GameObject;
+                            GameObject go = Instantiate(greatPrefab);
                             go.transform.SetParent(transform);
                             go.transform.localScale = Vector3.one;
                             go.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
@@ -688,7 +688,7 @@ public class dragPrefab : MonoBehaviour
                         if (times >= 3)
                         {
                             panel.DOShakeAnchorPos(.05f, 5, 120, 90, false, true).SetLoops(10);
-                            GameObject go = Instantiate(awesomePrefab) as GameObject;
+                            GameObject go = Instantiate(awesomePrefab);
                             go.transform.SetParent(transform);
                             go.transform.localScale = Vector3.one;
                             go.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
@@ -2051,7 +2051,7 @@ public class dragPrefab : MonoBehaviour
     /// </summary>
     IEnumerator Wait(string nameObj)
     {
-        GameObject go = (GameObject) Instantiate(destroyBlockFx);
+        GameObject go = Instantiate(destroyBlockFx);
         go.transform.localScale = Vector3.one;
         go.transform.position = GameObject.Find(nameObj).transform.position;
 
