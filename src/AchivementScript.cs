@@ -146,8 +146,7 @@ public class AchivementScript : MonoBehaviour {
         // stay in place.
         if (result.Error == null)
         {
-            var dict = result.ResultDictionary;
-            var itemList = (List<object>)dict["data"];
+            var itemList = (List<object>)result.ResultDictionary["data"];
             // The friend count is the number of entries in the returned "data" list.
             numfriend = itemList.Count;
 
@@ -703,8 +702,7 @@ public class AchivementScript : MonoBehaviour {
     /// </summary>
     void SetProcessScoreBar(int highScore, int achieGotten, Transform achieTransform, List<GameObject> listGO)
     {
-        GameObject BombNotGotten = listGO[achieGotten];
-        Instantiate(BombNotGotten, achieTransform);
+        Instantiate(listGO[achieGotten], achieTransform);
         int temp = 0;
         // If ScoreNum has no entry for that level, the card is shown without bar or text.
         if (ScoreNum.TryGetValue(achieGotten + 1, out temp)){
@@ -727,7 +725,6 @@ public class AchivementScript : MonoBehaviour {
     /// </summary>
     void SetProcessFriendBar(int numFriend, int achieGotten, Transform achieTransform)
     {
-        GameObject FriendNotGotten = listPrefabsFriendNotReachYet[achieGotten];
-        Instantiate(FriendNotGotten, achieTransform);
+        Instantiate(listPrefabsFriendNotReachYet[achieGotten], achieTransform);
     }
 }

@@ -444,8 +444,7 @@ public class GameoverSrc : MonoBehaviour
     /// </summary>
     void SetProcessScoreBar(int highScore, int achieGotten, Transform achieTransform, List<GameObject> listGO)
     {
-        GameObject achie = listGO[achieGotten];
-        Instantiate(achie, achieTransform);
+        Instantiate(listGO[achieGotten], achieTransform);
         int scoreAchieved = 0;
         if (AchivementScript.ScoreNum.TryGetValue(achieGotten + 1, out scoreAchieved))
         {
@@ -464,7 +463,6 @@ public class GameoverSrc : MonoBehaviour
 
     void SetProcessFriendBar(int numFriend, int achieGotten, Transform achieTransform)
     {
-        GameObject achie = AchivementScript.listPrefabsFriendNotReachYet[achieGotten];
-        Instantiate(achie, achieTransform);
+        Instantiate(AchivementScript.listPrefabsFriendNotReachYet[achieGotten], achieTransform);
     }
 }

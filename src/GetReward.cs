@@ -174,8 +174,7 @@ public class GetReward : MonoBehaviour
     // set process score bar achivements
     private void SetProcessScoreBar(int highScore, int achieGotten, Transform achieTransform, List<GameObject> listGO)
     {
-        GameObject objTemp = listGO[achieGotten];
-        GameObject card = Instantiate(objTemp, achieTransform);
+        GameObject card = Instantiate(listGO[achieGotten], achieTransform);
         int i; 
         // Targets are keyed from 1, so the next step is the gotten count plus one; with no target,
         // the bar is left unset.
@@ -195,7 +194,6 @@ public class GetReward : MonoBehaviour
     // set process Friend bar achivements
     private void SetProcessFriendBar(int numFriend, int achieGotten, Transform achieTransform)
     {
-        GameObject objTemp = AchivementScript.listPrefabsFriendNotReachYet[achieGotten];
-        Instantiate(objTemp, achieTransform);
+        Instantiate(AchivementScript.listPrefabsFriendNotReachYet[achieGotten], achieTransform);
     }
 }

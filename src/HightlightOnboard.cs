@@ -412,8 +412,7 @@ public class HightlightOnboard : MonoBehaviour
                     {
                         // The vertical arm is built from the unmodified id, and only the second
                         // loop moves objNameById.
-                        int a = objNameById + 10 * i;
-                        objName = "X" + a;
+                        objName = "X" + (objNameById + 10 * i);
                         listObjName.Add(objName);
                     }
                     for (int i = 1; i < 3; i++)
@@ -446,8 +445,7 @@ public class HightlightOnboard : MonoBehaviour
                     listObjName.Add(gameObject.name);
                     for (int i = 1; i < 3; i++)
                     {
-                        int a = objNameById + 10 * i;
-                        objName = "X" + a;
+                        objName = "X" + (objNameById + 10 * i);
                         listObjName.Add(objName);
                     }
                     for (int i = 1; i < 3; i++)
@@ -477,8 +475,7 @@ public class HightlightOnboard : MonoBehaviour
                     listObjName.Add(gameObject.name);
                     for (int i = 1; i < 3; i++)
                     {
-                        int a = objNameById - 10 * i;
-                        objName = "X" + a;
+                        objName = "X" + (objNameById - 10 * i);
                         listObjName.Add(objName);
                     }
                     for (int i = 1; i < 3; i++)
@@ -508,8 +505,7 @@ public class HightlightOnboard : MonoBehaviour
                     listObjName.Add(gameObject.name);
                     for (int i = 1; i < 3; i++)
                     {
-                        int a = objNameById - 10 * i;
-                        objName = "X" + a;
+                        objName = "X" + (objNameById - 10 * i);
                         listObjName.Add(objName);
                     }
                     for (int i = 1; i < 3; i++)
