@@ -65,7 +65,7 @@ public class HightlightOnboard : MonoBehaviour
             listObjName.Clear();
             // Drops the leading character of the name and parses the rest. A name whose tail is
             // not digits throws a FormatException here.
-            int objNameById = int.Parse(gameObject.name.Substring(1));
+            int cellId = int.Parse(gameObject.name.Substring(1));
             switch (coll.name)
             {
 
@@ -82,8 +82,8 @@ public class HightlightOnboard : MonoBehaviour
                     listObjName.Add(gameObject.name);
                     // A step of +10 moves one row down, and +1 moves one column right. For anchor
                     // 34, "I21" covers 34 and 44.
-                    objNameById += 10;
-                    objName = "X" + objNameById;
+                    cellId += 10;
+                    objName = "X" + cellId;
 
                     // Only the partner cell is checked, because this cell passed the tag test
                     // above.
@@ -104,15 +104,15 @@ public class HightlightOnboard : MonoBehaviour
                 case "I22":
                     // Column 9 is the last column, so +1 would wrap into the next row (39 → 40).
                     // The piece is refused before anything is tinted.
-                    if (objNameById % 10 == 9)
+                    if (cellId % 10 == 9)
                     {
                         isReplace = true;
                         break;
                     }
                     listObjName.Add(gameObject.name);
-                    objNameById += 1;
+                    cellId += 1;
 
-                    objName = "X" + objNameById;
+                    objName = "X" + cellId;
 
                     if (GameObject.Find(objName) != null && GameObject.Find(objName).gameObject.transform.tag == "EmptySlot")
                     {
@@ -132,8 +132,8 @@ public class HightlightOnboard : MonoBehaviour
                     listObjName.Add(gameObject.name);
                     for (int i = 1; i < 3; i++)
                     {
-                        objNameById += 10;
-                        objName = "X" + objNameById;
+                        cellId += 10;
+                        objName = "X" + cellId;
                         listObjName.Add(objName);
                     }
 
@@ -154,7 +154,7 @@ public class HightlightOnboard : MonoBehaviour
                 case "I32":
                     // Three cells across need the anchor column to be 7 or lower. An anchor at
                     // column 8 would spill 48, 49, 50 onto the next row.
-                    if (objNameById % 10 > 7)
+                    if (cellId % 10 > 7)
                     {
                         isReplace = true;
                         break;
@@ -162,8 +162,8 @@ public class HightlightOnboard : MonoBehaviour
                     listObjName.Add(gameObject.name);
                     for (int i = 1; i < 3; i++)
                     {
-                        objNameById += 1;
-                        objName = "X" + objNameById;
+                        cellId += 1;
+                        objName = "X" + cellId;
                         listObjName.Add(objName);
                     }
 
@@ -181,7 +181,7 @@ public class HightlightOnboard : MonoBehaviour
                 case "I41":
                     // Four cells down need the anchor row to be 6 or lower. Anchor 63 covers 63,
                     // 73, 83, 93.
-                    if (objNameById / 10 > 6)
+                    if (cellId / 10 > 6)
                     {
                         isReplace = true;
                         break;
@@ -189,8 +189,8 @@ public class HightlightOnboard : MonoBehaviour
                     listObjName.Add(gameObject.name);
                     for (int i = 0; i < 3; i++)
                     {
-                        objNameById += 10;
-                        objName = "X" + objNameById;
+                        cellId += 10;
+                        objName = "X" + cellId;
                         listObjName.Add(objName);
                     }
 
@@ -208,7 +208,7 @@ public class HightlightOnboard : MonoBehaviour
                 case "I42":
                     // Four cells across need the anchor column to be 6 or lower. Anchor 36 covers
                     // 36 through 39.
-                    if (objNameById % 10 > 6)
+                    if (cellId % 10 > 6)
                     {
                         isReplace = true;
                         break;
@@ -216,8 +216,8 @@ public class HightlightOnboard : MonoBehaviour
                     listObjName.Add(gameObject.name);
                     for (int i = 1; i < 4; i++)
                     {
-                        objNameById += 1;
-                        objName = "X" + objNameById;
+                        cellId += 1;
+                        objName = "X" + cellId;
                         listObjName.Add(objName);
                     }
 
@@ -235,7 +235,7 @@ public class HightlightOnboard : MonoBehaviour
                 case "I51":
                     // Five cells across need the anchor column to be 5 or lower. Anchor 35 covers
                     // 35 through 39.
-                    if (objNameById % 10 > 5)
+                    if (cellId % 10 > 5)
                     {
                         isReplace = true;
                         break;
@@ -243,8 +243,8 @@ public class HightlightOnboard : MonoBehaviour
                     listObjName.Add(gameObject.name);
                     for (int i = 1; i < 5; i++)
                     {
-                        objNameById += 1;
-                        objName = "X" + objNameById;
+                        cellId += 1;
+                        objName = "X" + cellId;
                         listObjName.Add(objName);
                     }
 
@@ -262,7 +262,7 @@ public class HightlightOnboard : MonoBehaviour
                 case "I52":
                     // Five cells down need the anchor row to be 5 or lower. Anchor 52 covers 52,
                     // 62, 72, 82, 92.
-                    if (objNameById / 10 > 5)
+                    if (cellId / 10 > 5)
                     {
                         isReplace = true;
                         break;
@@ -270,8 +270,8 @@ public class HightlightOnboard : MonoBehaviour
                     listObjName.Add(gameObject.name);
                     for (int i = 0; i < 4; i++)
                     {
-                        objNameById += 10;
-                        objName = "X" + objNameById;
+                        cellId += 10;
+                        objName = "X" + cellId;
                         listObjName.Add(objName);
                     }
 
@@ -288,7 +288,7 @@ public class HightlightOnboard : MonoBehaviour
                 case "Ag21":
                     // This L piece covers the cell below and the cell to the right, so the anchor
                     // cannot sit in the last column or the last row. Anchor 34 covers 34, 44, 35.
-                    if (objNameById % 10 == 9 || objNameById / 10 == 9)
+                    if (cellId % 10 == 9 || cellId / 10 == 9)
                     {
                         isReplace = true;
                         break;
@@ -298,11 +298,11 @@ public class HightlightOnboard : MonoBehaviour
 
                     // The cell below is computed from the unchanged id before the id is moved
                     // right. Swapping these steps would shift the lower cell.
-                    objName = "X" + (objNameById + 10);
+                    objName = "X" + (cellId + 10);
                     listObjName.Add(objName);
 
-                    objNameById += 1;
-                    objName = "X" + objNameById;
+                    cellId += 1;
+                    objName = "X" + cellId;
                     listObjName.Add(objName);
 
                     getIsReplace();
@@ -318,7 +318,7 @@ public class HightlightOnboard : MonoBehaviour
                 case "Ag22":
                     // Mirror of Ag21: covers below and left. Column 0 is refused because −1 would
                     // wrap to the previous row.
-                    if (objNameById % 10 == 0 || objNameById / 10 == 9)
+                    if (cellId % 10 == 0 || cellId / 10 == 9)
                     {
                         isReplace = true;
                         break;
@@ -326,11 +326,11 @@ public class HightlightOnboard : MonoBehaviour
 
                     listObjName.Add(gameObject.name);
 
-                    objName = "X" + (objNameById + 10);
+                    objName = "X" + (cellId + 10);
                     listObjName.Add(objName);
 
-                    objNameById -= 1;
-                    objName = "X" + objNameById;
+                    cellId -= 1;
+                    objName = "X" + cellId;
                     listObjName.Add(objName);
 
                     getIsReplace();
@@ -347,18 +347,18 @@ public class HightlightOnboard : MonoBehaviour
                 case "Ag23":
                     // Covers the cell above and the cell to the right, so row 0 and column 9 are
                     // refused. Anchor 34 covers 34, 24, 35.
-                    if (objNameById < 10 || objNameById % 10 == 9)
+                    if (cellId < 10 || cellId % 10 == 9)
                     {
                         isReplace = true;
                         break;
                     }
                     listObjName.Add(gameObject.name);
 
-                    objName = "X" + (objNameById - 10);
+                    objName = "X" + (cellId - 10);
                     listObjName.Add(objName);
 
-                    objNameById += 1;
-                    objName = "X" + objNameById;
+                    cellId += 1;
+                    objName = "X" + cellId;
                     listObjName.Add(objName);
 
                     getIsReplace();
@@ -374,18 +374,18 @@ public class HightlightOnboard : MonoBehaviour
                 case "Ag24":
                     // Covers the cell above and the cell to the left, so row 0 and column 0 are
                     // refused.
-                    if (objNameById < 10 || objNameById % 10 == 0)
+                    if (cellId < 10 || cellId % 10 == 0)
                     {
                         isReplace = true;
                         break;
                     }
                     listObjName.Add(gameObject.name);
 
-                    objName = "X" + (objNameById - 10);
+                    objName = "X" + (cellId - 10);
                     listObjName.Add(objName);
-                    objNameById -= 1;
+                    cellId -= 1;
 
-                    objName = "X" + objNameById;
+                    objName = "X" + cellId;
                     listObjName.Add(objName);
 
                     getIsReplace();
@@ -402,7 +402,7 @@ public class HightlightOnboard : MonoBehaviour
                 case "Ag31":
                     // Large L: two cells down and two cells right of the anchor. Rows above 7 and
                     // columns above 7 are refused. Anchor 34 covers 34, 44, 54, 35, 36.
-                    if (objNameById > 79 || objNameById % 10 > 7)
+                    if (cellId > 79 || cellId % 10 > 7)
                     {
                         isReplace = true;
                         break;
@@ -411,15 +411,15 @@ public class HightlightOnboard : MonoBehaviour
                     for (int i = 1; i < 3; i++)
                     {
                         // The vertical arm is built from the unmodified id, and only the second
-                        // loop moves objNameById.
-                        objName = "X" + (objNameById + 10 * i);
+                        // loop moves cellId.
+                        objName = "X" + (cellId + 10 * i);
                         listObjName.Add(objName);
                     }
                     for (int i = 1; i < 3; i++)
                     {
-                        objNameById += 1;
+                        cellId += 1;
 
-                        objName = "X" + objNameById;
+                        objName = "X" + cellId;
                         listObjName.Add(objName);
                     }
                     getIsReplace();
@@ -437,7 +437,7 @@ public class HightlightOnboard : MonoBehaviour
                 case "Ag32":
                     // Two cells down and two cells left, so columns 0 and 1 are refused. Anchor 34
                     // covers 34, 44, 54, 33, 32.
-                    if (objNameById > 79 || objNameById % 10 < 2)
+                    if (cellId > 79 || cellId % 10 < 2)
                     {
                         isReplace = true;
                         break;
@@ -445,13 +445,13 @@ public class HightlightOnboard : MonoBehaviour
                     listObjName.Add(gameObject.name);
                     for (int i = 1; i < 3; i++)
                     {
-                        objName = "X" + (objNameById + 10 * i);
+                        objName = "X" + (cellId + 10 * i);
                         listObjName.Add(objName);
                     }
                     for (int i = 1; i < 3; i++)
                     {
-                        objNameById -= 1;
-                        objName = "X" + objNameById;
+                        cellId -= 1;
+                        objName = "X" + cellId;
                         listObjName.Add(objName);
                     }
                     getIsReplace();
@@ -467,7 +467,7 @@ public class HightlightOnboard : MonoBehaviour
                 case "Ag33":
                     // Two cells up and two cells right, so rows 0 and 1 are refused. Anchor 34
                     // covers 34, 24, 14, 35, 36.
-                    if (objNameById < 20 || objNameById % 10 > 7)
+                    if (cellId < 20 || cellId % 10 > 7)
                     {
                         isReplace = true;
                         break;
@@ -475,14 +475,14 @@ public class HightlightOnboard : MonoBehaviour
                     listObjName.Add(gameObject.name);
                     for (int i = 1; i < 3; i++)
                     {
-                        objName = "X" + (objNameById - 10 * i);
+                        objName = "X" + (cellId - 10 * i);
                         listObjName.Add(objName);
                     }
                     for (int i = 1; i < 3; i++)
                     {
-                        objNameById += 1;
+                        cellId += 1;
 
-                        objName = "X" + objNameById;
+                        objName = "X" + cellId;
                         listObjName.Add(objName);
                     }
                     getIsReplace();
@@ -497,7 +497,7 @@ public class HightlightOnboard : MonoBehaviour
                     break;
                 case "Ag34":
                     // Two cells up and two cells left. Anchor 34 covers 34, 24, 14, 33, 32.
-                    if (objNameById < 20 || objNameById % 10 < 2)
+                    if (cellId < 20 || cellId % 10 < 2)
                     {
                         isReplace = true;
                         break;
@@ -505,13 +505,13 @@ public class HightlightOnboard : MonoBehaviour
                     listObjName.Add(gameObject.name);
                     for (int i = 1; i < 3; i++)
                     {
-                        objName = "X" + (objNameById - 10 * i);
+                        objName = "X" + (cellId - 10 * i);
                         listObjName.Add(objName);
                     }
                     for (int i = 1; i < 3; i++)
                     {
-                        objNameById -= 1;
-                        objName = "X" + objNameById;
+                        cellId -= 1;
+                        objName = "X" + cellId;
                         listObjName.Add(objName);
                     }
                     getIsReplace();
@@ -526,24 +526,24 @@ public class HightlightOnboard : MonoBehaviour
                     break;
                 case "Sq4":
                     // 2x2 square with the anchor at top left. Anchor 34 covers 34, 44, 45, 35.
-                    if (objNameById > 89 || objNameById % 10 > 8)
+                    if (cellId > 89 || cellId % 10 > 8)
                     {
                         isReplace = true;
                         break;
                     }
 
                     listObjName.Add(gameObject.name);
-                    // a1 is declared here inside the switch and reused by the later cases, which
-                    // share the switch's scope.
-                    int a1 = objNameById + 10;
-                    int a2 = objNameById + 11;
-                    objName = "X" + a1;
+                    // neighbourId is declared here inside the switch and reused by the later
+                    // cases, which share the switch's scope.
+                    int neighbourId = cellId + 10;
+                    int diagonalId = cellId + 11;
+                    objName = "X" + neighbourId;
                     listObjName.Add(objName);
-                    objName = "X" + a2;
+                    objName = "X" + diagonalId;
                     listObjName.Add(objName);
 
-                    objNameById += 1;
-                    objName = "X" + objNameById;
+                    cellId += 1;
+                    objName = "X" + cellId;
                     listObjName.Add(objName);
 
                     getIsReplace();
@@ -563,7 +563,7 @@ public class HightlightOnboard : MonoBehaviour
                 case "Sq9":
                     // 3x3 square with the anchor in the top middle. It needs one column free on
                     // each side and two rows below. Anchor 34 covers 33–35, 43–45, 53–55.
-                    if (objNameById > 79 || objNameById % 10 == 9 || objNameById % 10 == 0)
+                    if (cellId > 79 || cellId % 10 == 9 || cellId % 10 == 0)
                     {
                         isReplace = true;
                         break;
@@ -571,24 +571,24 @@ public class HightlightOnboard : MonoBehaviour
                     listObjName.Add(gameObject.name);
                     for (int i = 1; i < 3; i++)
                     {
-                        int a = objNameById + 10 * i;
-                        objName = "X" + a;
+                        int midId = cellId + 10 * i;
+                        objName = "X" + midId;
                         listObjName.Add(objName);
-                        int a3 = a - 1;
-                        objName = "X" + a3;
+                        int sideId = midId - 1;
+                        objName = "X" + sideId;
                         listObjName.Add(objName);
-                        a3 = a + 1;
-                        objName = "X" + a3;
+                        sideId = midId + 1;
+                        objName = "X" + sideId;
                         listObjName.Add(objName);
                     }
                     // The id was not changed by the loop above, so these are the left and right
                     // neighbours on the anchor's row.
-                    a1 = objNameById + 1;
-                    objName = "X" + a1;
+                    neighbourId = cellId + 1;
+                    objName = "X" + neighbourId;
                     listObjName.Add(objName);
 
-                    a1 = objNameById - 1;
-                    objName = "X" + a1;
+                    neighbourId = cellId - 1;
+                    objName = "X" + neighbourId;
                     listObjName.Add(objName);
 
                     getIsReplace();
@@ -604,21 +604,21 @@ public class HightlightOnboard : MonoBehaviour
                 case "T1":
                     // T shape: anchor with left and right neighbours plus the cell below. Anchor
                     // 34 covers 34, 44, 35, 33.
-                    if (objNameById > 89 || objNameById % 10 == 0 || objNameById % 10 == 9)
+                    if (cellId > 89 || cellId % 10 == 0 || cellId % 10 == 9)
                     {
                         isReplace = true;
                         break;
                     }
                     listObjName.Add(gameObject.name);
-                    a1 = objNameById + 10;
-                    objName = "X" + a1;
+                    neighbourId = cellId + 10;
+                    objName = "X" + neighbourId;
                     listObjName.Add(objName);
 
-                    a1 = objNameById + 1;
-                    objName = "X" + a1;
+                    neighbourId = cellId + 1;
+                    objName = "X" + neighbourId;
                     listObjName.Add(objName);
-                    a1 = objNameById - 1;
-                    objName = "X" + a1;
+                    neighbourId = cellId - 1;
+                    objName = "X" + neighbourId;
                     listObjName.Add(objName);
                     getIsReplace();
                     if (isReplace == false)
@@ -632,20 +632,20 @@ public class HightlightOnboard : MonoBehaviour
                     break;
                 case "T2":
                     // T shape with the stem upward. Anchor 34 covers 34, 35, 33, 24.
-                    if (objNameById < 10 || objNameById % 10 == 0 || objNameById % 10 == 9)
+                    if (cellId < 10 || cellId % 10 == 0 || cellId % 10 == 9)
                     {
                         isReplace = true;
                         break;
                     }
                     listObjName.Add(gameObject.name);
-                    a1 = objNameById + 1;
-                    objName = "X" + a1;
+                    neighbourId = cellId + 1;
+                    objName = "X" + neighbourId;
                     listObjName.Add(objName);
-                    a1 = objNameById - 1;
-                    objName = "X" + a1;
+                    neighbourId = cellId - 1;
+                    objName = "X" + neighbourId;
                     listObjName.Add(objName);
-                    a1 = objNameById - 10;
-                    objName = "X" + a1;
+                    neighbourId = cellId - 10;
+                    objName = "X" + neighbourId;
                     listObjName.Add(objName);
                     getIsReplace();
                     if (isReplace == false)
@@ -660,20 +660,20 @@ public class HightlightOnboard : MonoBehaviour
                 case "T3":
                     // Vertical bar of three with a branch to the right. Anchor 34 covers 34, 44,
                     // 35, 24.
-                    if (objNameById > 89 || objNameById % 10 == 9 || objNameById < 10)
+                    if (cellId > 89 || cellId % 10 == 9 || cellId < 10)
                     {
                         isReplace = true;
                         break;
                     }
                     listObjName.Add(gameObject.name);
-                    a1 = objNameById + 10;
-                    objName = "X" + a1;
+                    neighbourId = cellId + 10;
+                    objName = "X" + neighbourId;
                     listObjName.Add(objName);
-                    a1 = objNameById + 1;
-                    objName = "X" + a1;
+                    neighbourId = cellId + 1;
+                    objName = "X" + neighbourId;
                     listObjName.Add(objName);
-                    a1 = objNameById - 10;
-                    objName = "X" + a1;
+                    neighbourId = cellId - 10;
+                    objName = "X" + neighbourId;
                     listObjName.Add(objName);
                     getIsReplace();
                     if (isReplace == false)
@@ -689,20 +689,20 @@ public class HightlightOnboard : MonoBehaviour
                 case "T4":
                     // Vertical bar of three with a branch to the left. Anchor 34 covers 34, 44,
                     // 33, 24.
-                    if (objNameById > 89 || objNameById < 10 || objNameById % 10 == 0)
+                    if (cellId > 89 || cellId < 10 || cellId % 10 == 0)
                     {
                         isReplace = true;
                         break;
                     }
                     listObjName.Add(gameObject.name);
-                    a1 = objNameById + 10;
-                    objName = "X" + a1;
+                    neighbourId = cellId + 10;
+                    objName = "X" + neighbourId;
                     listObjName.Add(objName);
-                    a1 = objNameById - 1;
-                    objName = "X" + a1;
+                    neighbourId = cellId - 1;
+                    objName = "X" + neighbourId;
                     listObjName.Add(objName);
-                    a1 = objNameById - 10;
-                    objName = "X" + a1;
+                    neighbourId = cellId - 10;
+                    objName = "X" + neighbourId;
                     listObjName.Add(objName);
                     getIsReplace();
                     if (isReplace == false)
@@ -717,20 +717,20 @@ public class HightlightOnboard : MonoBehaviour
                 case "Z1":
                     // Anchor 34 covers 34, 44, 35, 43. That is one cell right on the anchor row
                     // and one cell left on the row below.
-                    if (objNameById > 89 || objNameById % 10 == 9 || objNameById % 10 == 0)
+                    if (cellId > 89 || cellId % 10 == 9 || cellId % 10 == 0)
                     {
                         isReplace = true;
                         break;
                     }
                     listObjName.Add(gameObject.name);
-                    a1 = objNameById + 10;
-                    objName = "X" + a1;
+                    neighbourId = cellId + 10;
+                    objName = "X" + neighbourId;
                     listObjName.Add(objName);
-                    a1 = objNameById + 1;
-                    objName = "X" + a1;
+                    neighbourId = cellId + 1;
+                    objName = "X" + neighbourId;
                     listObjName.Add(objName);
-                    a1 = objNameById + 9;
-                    objName = "X" + a1;
+                    neighbourId = cellId + 9;
+                    objName = "X" + neighbourId;
                     listObjName.Add(objName);
                     getIsReplace();
                     if (isReplace == false)
@@ -744,20 +744,20 @@ public class HightlightOnboard : MonoBehaviour
                     break;
                 case "Z2":
                     // Anchor 34 covers 34, 44, 33, 45.
-                    if (objNameById > 89 || objNameById % 10 == 9 || objNameById % 10 == 0)
+                    if (cellId > 89 || cellId % 10 == 9 || cellId % 10 == 0)
                     {
                         isReplace = true;
                         break;
                     }
                     listObjName.Add(gameObject.name);
-                    a1 = objNameById + 10;
-                    objName = "X" + a1;
+                    neighbourId = cellId + 10;
+                    objName = "X" + neighbourId;
                     listObjName.Add(objName);
-                    a1 = objNameById - 1;
-                    objName = "X" + a1;
+                    neighbourId = cellId - 1;
+                    objName = "X" + neighbourId;
                     listObjName.Add(objName);
-                    a1 = objNameById + 11;
-                    objName = "X" + a1;
+                    neighbourId = cellId + 11;
+                    objName = "X" + neighbourId;
                     listObjName.Add(objName);
                     getIsReplace();
                     if (isReplace == false)
@@ -772,21 +772,21 @@ public class HightlightOnboard : MonoBehaviour
                 case "Z3":
                     // Vertical skew: anchor 34 covers 34, 44, 45, 55. The last cell is two rows
                     // down, one column right.
-                    if (objNameById > 89 || objNameById % 10 == 9)
+                    if (cellId > 89 || cellId % 10 == 9)
                     {
                         isReplace = true;
                         break;
                     }
                     listObjName.Add(gameObject.name);
-                    a1 = objNameById + 10;
-                    objName = "X" + a1;
+                    neighbourId = cellId + 10;
+                    objName = "X" + neighbourId;
                     listObjName.Add(objName);
-                    a1 = objNameById + 11;
-                    objName = "X" + a1;
+                    neighbourId = cellId + 11;
+                    objName = "X" + neighbourId;
                     listObjName.Add(objName);
-                    // Builds on the previous a1 (id+11), giving id+21.
-                    a1 += 10;
-                    objName = "X" + a1;
+                    // Builds on the previous neighbourId (id+11), giving id+21.
+                    neighbourId += 10;
+                    objName = "X" + neighbourId;
                     listObjName.Add(objName);
                     getIsReplace();
                     if (isReplace == false)
@@ -800,20 +800,20 @@ public class HightlightOnboard : MonoBehaviour
                     break;
                 case "Z4":
                     // Anchor 34 covers 34, 44, 43, 53. The +10 below builds on id+9, giving id+19.
-                    if (objNameById > 89 || objNameById % 10 == 0)
+                    if (cellId > 89 || cellId % 10 == 0)
                     {
                         isReplace = true;
                         break;
                     }
                     listObjName.Add(gameObject.name);
-                    a1 = objNameById + 10;
-                    objName = "X" + a1;
+                    neighbourId = cellId + 10;
+                    objName = "X" + neighbourId;
                     listObjName.Add(objName);
-                    a1 = objNameById + 9;
-                    objName = "X" + a1;
+                    neighbourId = cellId + 9;
+                    objName = "X" + neighbourId;
                     listObjName.Add(objName);
-                    a1 += 10;
-                    objName = "X" + a1;
+                    neighbourId += 10;
+                    objName = "X" + neighbourId;
                     listObjName.Add(objName);
                     getIsReplace();
                     if (isReplace == false)
