@@ -703,17 +703,17 @@ public class AchivementScript : MonoBehaviour {
     void SetProcessScoreBar(int highScore, int achieGotten, Transform achieTransform, List<GameObject> listGO)
     {
         Instantiate(listGO[achieGotten], achieTransform);
-        int temp = 0;
+        int targetScore = 0;
         // If ScoreNum has no entry for that level, the card is shown without bar or text.
-        if (ScoreNum.TryGetValue(achieGotten + 1, out temp)){
-            float scaleX = ((float)highScore / (float)temp);
+        if (ScoreNum.TryGetValue(achieGotten + 1, out targetScore)){
+            float scaleX = ((float)highScore / (float)targetScore);
 
             // The child path 0 → 1 → 1 (bar) and 0 → 1 → 2 (Text) depends on the card prefab's
             // hierarchy and must stay in step with it. It assumes the new card is the slot's only
             // child.
             achieTransform.GetChild(0).transform.GetChild(1).transform.GetChild(1).transform.localScale = new Vector3(scaleX, 1f, 1f);
 
-            string scoreNumber = highScore.ToString() + " / " + temp.ToString();
+            string scoreNumber = highScore.ToString() + " / " + targetScore.ToString();
 
             achieTransform.GetChild(0).transform.GetChild(1).transform.GetChild(2).GetComponent<Text>().text = scoreNumber;
         }

@@ -26,20 +26,20 @@ public class AddRandomItem : MonoBehaviour
             case "Classic":
                 GameObject.Find("CurrentScore").GetComponent<Text>().text = string.Empty + 0 + "/" + PlayerPrefs.GetInt("HighScoreClassic");
                 PlayerPrefs.SetInt("ClassicStart", PlayerPrefs.GetInt("ClassicStart") + 1);
-                string fbEvent2 = "classic_start_" + PlayerPrefs.GetInt("ClassicStart");
-                Facebook.Unity.FB.LogAppEvent(fbEvent2, null, null);
+                string fbEvent = "classic_start_" + PlayerPrefs.GetInt("ClassicStart");
+                Facebook.Unity.FB.LogAppEvent(fbEvent, null, null);
                 break;
             case "Survival":
                 GameObject.Find("CurrentScore").GetComponent<Text>().text = string.Empty + 0 + "/" + PlayerPrefs.GetInt("HighScoreSurvival");
                 PlayerPrefs.SetInt("BombStart", PlayerPrefs.GetInt("BombStart") + 1);
-                fbEvent2 = "bomb_start_" + PlayerPrefs.GetInt("BombStart");
-                Facebook.Unity.FB.LogAppEvent(fbEvent2, null, null);
+                fbEvent = "bomb_start_" + PlayerPrefs.GetInt("BombStart");
+                Facebook.Unity.FB.LogAppEvent(fbEvent, null, null);
                 break;
             case "TimeAttack":
                 GameObject.Find("CurrentScore").GetComponent<Text>().text = string.Empty + 0 + "/" + PlayerPrefs.GetInt("HighScoreTimeAttack");
                 PlayerPrefs.SetInt("RushStart", PlayerPrefs.GetInt("RushStart") + 1);
-                fbEvent2 = "rush_start_" + PlayerPrefs.GetInt("RushStart");
-                Facebook.Unity.FB.LogAppEvent(fbEvent2, null, null);
+                fbEvent = "rush_start_" + PlayerPrefs.GetInt("RushStart");
+                Facebook.Unity.FB.LogAppEvent(fbEvent, null, null);
                 break;
             default:
                 break;

@@ -10,16 +10,15 @@ using DG.Tweening;
 
 public class ControlLeaderboard : MonoBehaviour {
      /// <summary>
-     /// One pending-refresh flag per tab, all set by openLeaderboard; flagUpdate3 drives PanelLB1,
-     /// flagUpdate1 PanelLB2 and flagUpdate2 PanelLB3, so the numbers do not match the tabs.
+     /// One pending-refresh flag per tab, all set by openLeaderboard.
      /// </summary>
-     private bool flagUpdate1 = false,flagUpdate2 = false,flagUpdate3 = false;
+     private bool flagUpdateSurvival = false,flagUpdateTime = false,flagUpdateClassic = false;
     public Sprite[] ListPosImg;
     public GameObject ContentPanel1, ContentPanel2,ContentPanel3;
     public GameObject ConnPopup;
     public GameObject leaderboardObj;
     public GameObject ListItemPrefab;
-     private List<UserModel> classicList = new List<UserModel>();
+     private List<UserModel> userList = new List<UserModel>();
     /// <summary>
     /// Each frame, while a Facebook token exists, reloads a tab once its flag is set and its panel
     /// is the fifth child of LBPanel, so a list is fetched only when its tab is showing.
@@ -31,7 +30,7 @@ public class ControlLeaderboard : MonoBehaviour {
         {
             // GetChild(4) is read as the tab currently in view; changing the order or count of
             // LBPanel's children changes which list gets refreshed.
-            if(flagUpdate3 && GameObject.Find("LBPanel").transform.GetChild(4).gameObject.name.ToString().Equals("PanelLB1"))
+            if(flagUpdateClassic && GameObject.Find("LBPanel").transform.GetChild(4).gameObject.name.ToString().Equals("PanelLB1"))
             {
                 int childCount = GameObject.Find("Image1").transform.childCount;
                 if (childCount > 0 )
@@ -46,9 +45,9 @@ public class ControlLeaderboard : MonoBehaviour {
                     // The flag is cleared right after the coroutine starts, so each opening of the
                     // leaderboard fetches a tab at most once.
                     StartCoroutine(getLBClassic());
-                    flagUpdate3 = false;
+                    flagUpdateClassic = false;
             }
-            if(flagUpdate1 && GameObject.Find("LBPanel").transform.GetChild(4).gameObject.name.ToString().Equals("PanelLB2"))
+            if(flagUpdateSurvival && GameObject.Find("LBPanel").transform.GetChild(4).gameObject.name.ToString().Equals("PanelLB2"))
             {
                 int childCount = GameObject.Find("Image2").transform.childCount;
                 if (childCount > 0 )
@@ -59,9 +58,9 @@ public class ControlLeaderboard : MonoBehaviour {
                     }
                 }
                     StartCoroutine(getLBSurvival());
-                    flagUpdate1 = false;
+                    flagUpdateSurvival = false;
             }
-            if(flagUpdate2 && GameObject.Find("LBPanel").transform.GetChild(4).gameObject.name.ToString().Equals("PanelLB3"))
+            if(flagUpdateTime && GameObject.Find("LBPanel").transform.GetChild(4).gameObject.name.ToString().Equals("PanelLB3"))
             {
                 int childCount = GameObject.Find("Image3").transform.childCount;
                 if (childCount > 0 )
@@ -72,7 +71,7 @@ public class ControlLeaderboard : MonoBehaviour {
                     }
                 }
                 StartCoroutine(getLBTime());
-                flagUpdate2 = false;
+                flagUpdateTime = false;
             }
            
         }  
@@ -85,9 +84,9 @@ public class ControlLeaderboard : MonoBehaviour {
     /// </summary>
     public void openLeaderboard()
     {
-        flagUpdate1 = true;
-        flagUpdate2 = true;
-        flagUpdate3 = true;
+        flagUpdateSurvival = true;
+        flagUpdateTime = true;
+        flagUpdateClassic = true;
         if(Application.internetReachability == NetworkReachability.NotReachable)
         {
             
@@ -118,9 +117,9 @@ public class ControlLeaderboard : MonoBehaviour {
     public void closeLeaderboard()
     {
         leaderboardObj.transform.DOScale(new Vector3(0f,0f,0f),0.15f);
-        flagUpdate1 = false;
-        flagUpdate2 = false;
-        flagUpdate3 = false;
+        flagUpdateSurvival = false;
+        flagUpdateTime = false;
+        flagUpdateClassic = false;
         PlayerPrefs.SetString("ScreenName","MainMenu");
     }
 
@@ -129,7 +128,7 @@ public class ControlLeaderboard : MonoBehaviour {
         FacebookControl.instanceFB.inviteFriends();
     }
     /// <summary>
-    /// Posts get_lbClassic for the stored userId, parses the reply into classicList and adds one
+    /// Posts get_lbClassic for the stored userId, parses the reply into userList and adds one
     /// row per entry to ContentPanel1.
     /// </summary>
     IEnumerator getLBClassic()
@@ -148,9 +147,9 @@ public class ControlLeaderboard : MonoBehaviour {
             url,
             form);
             yield return w;
-            // classicList is shared by all three loaders, so it is emptied once the reply is in,
+            // userList is shared by all three loaders, so it is emptied once the reply is in,
             // right before each parse.
-            classicList.Clear();
+            userList.Clear();
 
             //Split data received from server
             string[] received_data = Regex.Split(w.text, "</next>");
@@ -167,21 +166,21 @@ public class ControlLeaderboard : MonoBehaviour {
                 // coroutine, dropping the rest of the list.
                 string temp = Regex.Split(received_data[i], "Name:")[1];
                 name = Regex.Split(temp, "Score:")[0];
-                string sy = Regex.Split(temp, "Score:")[1];
+                string scoreAndRank = Regex.Split(temp, "Score:")[1];
 
                 // Check data send from server. It needs to be matched with the class after split
                 int newScore = 0;
                 int newRank = 0;
                 // An entry is kept only when both score and rank parse as ints; any other entry is
                 // skipped.
-                if (int.TryParse(Regex.Split(sy, "Rank:")[0], out newScore) && int.TryParse(Regex.Split(sy, "Rank:")[1], out newRank))
+                if (int.TryParse(Regex.Split(scoreAndRank, "Rank:")[0], out newScore) && int.TryParse(Regex.Split(scoreAndRank, "Rank:")[1], out newRank))
                 {
                     UserModel cUser = new UserModel(fbId,newScore,name,newRank);
-                    classicList.Add(cUser);
+                    userList.Add(cUser);
                 }
             }
 
-            foreach(UserModel us in classicList)
+            foreach(UserModel us in userList)
             {
                 GameObject newUserLB;
                
@@ -246,7 +245,7 @@ public class ControlLeaderboard : MonoBehaviour {
             url,
             form);
             yield return w;
-            classicList.Clear();
+            userList.Clear();
 
             //Split data received from server
             string[] received_data = Regex.Split(w.text, "</next>");
@@ -257,19 +256,19 @@ public class ControlLeaderboard : MonoBehaviour {
                 fbId = Regex.Split(received_data[i], "Name:")[0];
                 string temp = Regex.Split(received_data[i], "Name:")[1];
                 name = Regex.Split(temp, "Score:")[0];
-                string sy = Regex.Split(temp, "Score:")[1];
+                string scoreAndRank = Regex.Split(temp, "Score:")[1];
 
                 // Check data send from server. It needs to be matched with the class after split
                 int newScore = 0;
                 int newRank = 0;
-                if (int.TryParse(Regex.Split(sy, "Rank:")[0], out newScore) && int.TryParse(Regex.Split(sy, "Rank:")[1], out newRank))
+                if (int.TryParse(Regex.Split(scoreAndRank, "Rank:")[0], out newScore) && int.TryParse(Regex.Split(scoreAndRank, "Rank:")[1], out newRank))
                 {
                     UserModel cUser = new UserModel(fbId,newScore,name,newRank);
-                    classicList.Add(cUser);
+                    userList.Add(cUser);
                 }
             }
 
-            foreach(UserModel us in classicList)
+            foreach(UserModel us in userList)
             {
                 
                 GameObject newUserLB = Instantiate(ListItemPrefab);
@@ -325,7 +324,7 @@ public class ControlLeaderboard : MonoBehaviour {
             url,
             form);
             yield return w;
-            classicList.Clear();
+            userList.Clear();
 
             //Split data received from server
             string[] received_data = Regex.Split(w.text, "</next>");
@@ -337,19 +336,19 @@ public class ControlLeaderboard : MonoBehaviour {
                 fbId = Regex.Split(received_data[i], "Name:")[0];
                 string temp = Regex.Split(received_data[i], "Name:")[1];
                 name = Regex.Split(temp, "Score:")[0];
-                string sy = Regex.Split(temp, "Score:")[1];
+                string scoreAndRank = Regex.Split(temp, "Score:")[1];
 
                 // Check data send from server. It needs to be matched with the class after split
                 int newScore = 0;
                 int newRank = 0;
-                if (int.TryParse(Regex.Split(sy, "Rank:")[0], out newScore) && int.TryParse(Regex.Split(sy, "Rank:")[1], out newRank))
+                if (int.TryParse(Regex.Split(scoreAndRank, "Rank:")[0], out newScore) && int.TryParse(Regex.Split(scoreAndRank, "Rank:")[1], out newRank))
                 {
                     UserModel cUser = new UserModel(fbId,newScore,name,newRank);
-                    classicList.Add(cUser);
+                    userList.Add(cUser);
                 }
             }
 
-            foreach(UserModel us in classicList)
+            foreach(UserModel us in userList)
             {
                 GameObject newUserLB;
                 

@@ -118,11 +118,11 @@ public class ControllTimeAttackCountDown : MonoBehaviour {
 				PlayerPrefs.SetInt ("SaveToPost", 1);
 			}
 			PlayerPrefs.SetInt ("rush_end", PlayerPrefs.GetInt ("rush_end") + 1);
-			Dictionary<string, object> helpers = new Dictionary<string, object>();
-			helpers ["highscore"] = PlayerPrefs.GetInt ("HighScoreTimeAttack");
+			Dictionary<string, object> eventParams = new Dictionary<string, object>();
+			eventParams ["highscore"] = PlayerPrefs.GetInt ("HighScoreTimeAttack");
 			Facebook.Unity.FB.LogAppEvent (
 				"rush_end_" + PlayerPrefs.GetInt ("rush_end"),
-				parameters: helpers
+				parameters: eventParams
 			);
 			PlayerPrefs.SetString ("ScreenName", "GameOver");
 			SceneManager.LoadScene ("GameOver");

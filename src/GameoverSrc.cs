@@ -445,17 +445,17 @@ public class GameoverSrc : MonoBehaviour
     void SetProcessScoreBar(int highScore, int achieGotten, Transform achieTransform, List<GameObject> listGO)
     {
         Instantiate(listGO[achieGotten], achieTransform);
-        int scoreAchieved = 0;
-        if (AchivementScript.ScoreNum.TryGetValue(achieGotten + 1, out scoreAchieved))
+        int targetScore = 0;
+        if (AchivementScript.ScoreNum.TryGetValue(achieGotten + 1, out targetScore))
         {
             // Ratio of high score to target; it is not clamped, so a high score above the target
             // stretches the bar past full width. For example, 300 / 500 gives a bar at 0.6 scale.
-            float process = ((float) highScore / (float) scoreAchieved);
+            float progress = ((float) highScore / (float) targetScore);
             // The path child 0, then 1, then 1 (bar) and 2 (label) depends on the prefab's
             // hierarchy.
             achieTransform.GetChild(0).transform.GetChild(1).transform.GetChild(1).transform.localScale =
-                new Vector3(process, 1f, 1f);
-            var text = highScore + " / " + scoreAchieved;
+                new Vector3(progress, 1f, 1f);
+            var text = highScore + " / " + targetScore;
             achieTransform.GetChild(0).transform.GetChild(1).transform.GetChild(2).GetComponent<Text>().text =
                 text;
         }

@@ -17,14 +17,14 @@ public class GetReward : MonoBehaviour
     {
         // Stays 0 when the reward table has no entry for the new count, so no gems are added in
         // that case.
-        int i = 0;
+        int gems = 0;
         // increase final achieve got
         PlayerPrefs.SetInt("FriendGotten", PlayerPrefs.GetInt("FriendGotten") + 1);
         // update total diamond for player
-        AchivementScript.RewardFriends.TryGetValue(PlayerPrefs.GetInt("FriendGotten"), out i);
+        AchivementScript.RewardFriends.TryGetValue(PlayerPrefs.GetInt("FriendGotten"), out gems);
         // The count is incremented first, so the reward lookup, the clone name and the next prefab
         // index all use the new value.
-        PlayerPrefs.SetInt("TotalGems", PlayerPrefs.GetInt("TotalGems") + i);
+        PlayerPrefs.SetInt("TotalGems", PlayerPrefs.GetInt("TotalGems") + gems);
         PlayerPrefs.SetInt("SaveToPost", 1);
         SoundManager.instance.Play1Song(congrateSound);
         // destroy achieved prefabs
@@ -59,12 +59,12 @@ public class GetReward : MonoBehaviour
 
     public void ReceiveClassicReward()
     {
-        int i = 0;
+        int gems = 0;
         // increase final achieve got
         PlayerPrefs.SetInt("ClassicGotten", PlayerPrefs.GetInt("ClassicGotten") + 1);
         // update total diamond for player
-        AchivementScript.RewardClassic.TryGetValue(PlayerPrefs.GetInt("ClassicGotten"), out i);
-        PlayerPrefs.SetInt("TotalGems", PlayerPrefs.GetInt("TotalGems") + i);
+        AchivementScript.RewardClassic.TryGetValue(PlayerPrefs.GetInt("ClassicGotten"), out gems);
+        PlayerPrefs.SetInt("TotalGems", PlayerPrefs.GetInt("TotalGems") + gems);
         PlayerPrefs.SetInt("SaveToPost", 1);
         SoundManager.instance.Play1Song(congrateSound);
         
@@ -96,12 +96,12 @@ public class GetReward : MonoBehaviour
 
     public void ReceiveBombReward()
     {
-        int i = 0;
+        int gems = 0;
         // increase final achieve got
         PlayerPrefs.SetInt("BombGotten", PlayerPrefs.GetInt("BombGotten") + 1);
         // update total diamond for player
-        AchivementScript.RewardClassic.TryGetValue(PlayerPrefs.GetInt("BombGotten"), out i);
-        PlayerPrefs.SetInt("TotalGems", PlayerPrefs.GetInt("TotalGems") + i);
+        AchivementScript.RewardClassic.TryGetValue(PlayerPrefs.GetInt("BombGotten"), out gems);
+        PlayerPrefs.SetInt("TotalGems", PlayerPrefs.GetInt("TotalGems") + gems);
         PlayerPrefs.SetInt("SaveToPost", 1);
         SoundManager.instance.Play1Song(congrateSound);
         // destroy achieved prefabs
@@ -129,12 +129,12 @@ public class GetReward : MonoBehaviour
 
     public void ReceiveRushReward()
     {
-        int i = 0;
+        int gems = 0;
         // increase final achieve got
         PlayerPrefs.SetInt("RushGotten", PlayerPrefs.GetInt("RushGotten") + 1);
         // update total diamond for player
-        AchivementScript.RewardClassic.TryGetValue(PlayerPrefs.GetInt("RushGotten"), out i);
-        PlayerPrefs.SetInt("TotalGems", PlayerPrefs.GetInt("TotalGems") + i);
+        AchivementScript.RewardClassic.TryGetValue(PlayerPrefs.GetInt("RushGotten"), out gems);
+        PlayerPrefs.SetInt("TotalGems", PlayerPrefs.GetInt("TotalGems") + gems);
         PlayerPrefs.SetInt("SaveToPost", 1);
         SoundManager.instance.Play1Song(congrateSound);
         // destroy achieved prefabs
@@ -175,18 +175,18 @@ public class GetReward : MonoBehaviour
     private void SetProcessScoreBar(int highScore, int achieGotten, Transform achieTransform, List<GameObject> listGO)
     {
         GameObject card = Instantiate(listGO[achieGotten], achieTransform);
-        int i; 
+        int targetScore; 
         // Targets are keyed from 1, so the next step is the gotten count plus one; with no target,
         // the bar is left unset.
-        if (AchivementScript.ScoreNum.TryGetValue((achieGotten + 1), out i))
+        if (AchivementScript.ScoreNum.TryGetValue((achieGotten + 1), out targetScore))
         {
             // set progress bar
-            float num = (float)highScore / (float)(i);
+            float progress = (float)highScore / (float)(targetScore);
             // The bar relies on the prefab layout: child 1 holds the fill at child 1 and the label
             // at child 2.
-            card.transform.GetChild(1).transform.GetChild(1).transform.localScale = new Vector3(num, 1, 1);
+            card.transform.GetChild(1).transform.GetChild(1).transform.localScale = new Vector3(progress, 1, 1);
             // set text
-            string text = highScore + " / " + i;
+            string text = highScore + " / " + targetScore;
             card.transform.GetChild(1).transform.GetChild(2).GetComponent<Text>().text = text;
         }
     }
