@@ -30,7 +30,7 @@ public class DragInTuto : MonoBehaviour
     private int eatGems;
     private int timesMoving;
     private GameObject[] listFullPlaceholder;
-    private bool isKillSequeen = false;
+    private bool isKillSequence = false;
 
     public Sprite gems_sprite;
     public Sprite effect_sprite1;
@@ -95,12 +95,12 @@ public class DragInTuto : MonoBehaviour
 
     /// <summary>
     /// Hides the hand hint. In the normal path it waits 6 s, the length of three 2 s loops, and
-    /// leaves a hint that a later step started meanwhile to its own timer. When isKillSequeen is
+    /// leaves a hint that a later step started meanwhile to its own timer. When isKillSequence is
     /// set, it hides at once and resets the flag.
     /// </summary>
     IEnumerator Wait1Second()
     {
-        if(isKillSequeen == false)
+        if(isKillSequence == false)
         {
             Sequence shown = mysequence;
             yield return new WaitForSeconds(6);
@@ -119,7 +119,7 @@ public class DragInTuto : MonoBehaviour
             handTransform.DOScale(new Vector3(0, 0, 0), 0f);
             mysequence.Kill(false);
             handTransform.localPosition = new Vector3(50, -560, 0);
-            isKillSequeen = false;
+            isKillSequence = false;
         }     
     }
 
@@ -219,7 +219,7 @@ public class DragInTuto : MonoBehaviour
                 // sequence synchronously inside this StartCoroutine call, because that branch has
                 // no yield. It then clears the flag, so the hint started below for the next step
                 // gets the full 6 s timer.
-                isKillSequeen = true;
+                isKillSequence = true;
                 StartCoroutine(Wait1Second());
                 // Counted on every release that is not a replace, even when no piece was held.
                 // Update ends the lesson when this reaches 4.
@@ -229,7 +229,7 @@ public class DragInTuto : MonoBehaviour
                     // Name, tag and parent are read before Destroy so they can be reused
                     // afterwards.
                     string name = currentObj.name;
-                    string taga = currentObj.transform.tag;
+                    string tagObj = currentObj.transform.tag;
                     Transform parent = currentObj.transform.parent;
                     Destroy(currentObj);
                     // Destroy takes effect only at the end of the frame, so the tag lookup still
@@ -705,17 +705,17 @@ public class DragInTuto : MonoBehaviour
         // visits X3, X13 and so on up to X93.
         for (int i = j; i < 100; i = i + 10)
         {
-            string s = "X" + i.ToString();
+            string nameSlot = "X" + i.ToString();
             // Checked before StartCoroutine(Wait) because the coroutine swaps the sprite to the
             // effect at once, and after that the gem could no longer be recognised.
-            if (GameObject.Find(s).GetComponent<Image>().sprite == gems_sprite)
+            if (GameObject.Find(nameSlot).GetComponent<Image>().sprite == gems_sprite)
             {
                 eatGems++;
             }
-            StartCoroutine(Wait(s));
+            StartCoroutine(Wait(nameSlot));
             // The tag changes right away while the sprite is still animating, so placement and fit
             // checks treat the cell as empty before the effect ends.
-            GameObject.Find(s).gameObject.transform.tag = "EmptySlot";
+            GameObject.Find(nameSlot).gameObject.transform.tag = "EmptySlot";
         }
         // 10 means the whole column is empty again.
         LoadDataClassic.checkY[j] = 10;
@@ -744,26 +744,26 @@ public class DragInTuto : MonoBehaviour
 
         for (int i = y; i < 100; i = i + 10)
         {
-            string s = "X" + i.ToString();
-            if (GameObject.Find(s).GetComponent<Image>().sprite == gems_sprite)
+            string nameSlot = "X" + i.ToString();
+            if (GameObject.Find(nameSlot).GetComponent<Image>().sprite == gems_sprite)
             {
                 eatGems++;
             }
-            StartCoroutine(Wait(s));
-            GameObject.Find(s).gameObject.transform.tag = "EmptySlot";
+            StartCoroutine(Wait(nameSlot));
+            GameObject.Find(nameSlot).gameObject.transform.tag = "EmptySlot";
         }
 
         LoadDataClassic.checkY[y] = 10;
         // One row spans cell numbers x*10 to x*10+9. For x = 4 that is X40 to X49.
         for (int i = x * 10; i < (x + 1) * 10; i++)
         {
-            string s = "X" + i.ToString();
-            if (GameObject.Find(s).GetComponent<Image>().sprite == gems_sprite)
+            string nameSlot = "X" + i.ToString();
+            if (GameObject.Find(nameSlot).GetComponent<Image>().sprite == gems_sprite)
             {
                 eatGems++;
             }
-            StartCoroutine(Wait(s));
-            GameObject.Find(s).gameObject.transform.tag = "EmptySlot";
+            StartCoroutine(Wait(nameSlot));
+            GameObject.Find(nameSlot).gameObject.transform.tag = "EmptySlot";
         }
         // Both cleared lines are set back to the full empty count of 10 before the other counters
         // are raised, so the two loops below skip them through the "< 10" test as well as the
@@ -801,13 +801,13 @@ public class DragInTuto : MonoBehaviour
         // For j = 2 this covers X20 to X29.
         for (int i = j * 10; i < (j + 1) * 10; i++)
         {
-            string s = "X" + i.ToString();
-            if (GameObject.Find(s).GetComponent<Image>().sprite == gems_sprite)
+            string nameSlot = "X" + i.ToString();
+            if (GameObject.Find(nameSlot).GetComponent<Image>().sprite == gems_sprite)
             {
                 eatGems++;
             }
-            StartCoroutine(Wait(s));
-            GameObject.Find(s).gameObject.transform.tag = "EmptySlot";
+            StartCoroutine(Wait(nameSlot));
+            GameObject.Find(nameSlot).gameObject.transform.tag = "EmptySlot";
         }
         LoadDataClassic.checkX[j] = 10;
         // Each column except col regains one open cell from the cleared row.
@@ -874,14 +874,14 @@ public class DragInTuto : MonoBehaviour
     }
 
     /// <summary>
-    /// Decides whether the piece named objAddnew still fits anywhere. It returns true, meaning
+    /// Decides whether piece still fits anywhere. It returns true, meaning
     /// "greyed out", only when no placement with all of its cells tagged "EmptySlot" was found. The
     /// result is also kept in the checkBlur field, and a name not listed returns whatever value the
     /// field held from the previous call.
     /// </summary>
-    bool CheckBlur(GameObject objAddnew)
+    bool CheckBlur(GameObject piece)
     {
-        switch (objAddnew.name)
+        switch (piece.name)
         {
             case "I1":
                 // A single cell is always treated as fitting.

@@ -652,11 +652,11 @@ public class DragPrefabsSurvival : MonoBehaviour
         }
         LoadDataClassic.checkY[j] = 10;
 
-        for (int j_ = 0; j_ < 10; j_++)
+        for (int k = 0; k < 10; k++)
         {
-            if (LoadDataClassic.checkX[j_] < 10 && j_ != row)
+            if (LoadDataClassic.checkX[k] < 10 && k != row)
             {
-                LoadDataClassic.checkX[j_]++;
+                LoadDataClassic.checkX[k]++;
             }
         }
 
@@ -707,19 +707,19 @@ public class DragPrefabsSurvival : MonoBehaviour
         }
         LoadDataClassic.checkX[x] = 10;
 
-        for (int j_ = 0; j_ < 10; j_++)
+        for (int k = 0; k < 10; k++)
         {
-            if (LoadDataClassic.checkY[j_] < 10 && j_ != y)
+            if (LoadDataClassic.checkY[k] < 10 && k != y)
             {
-                LoadDataClassic.checkY[j_]++;
+                LoadDataClassic.checkY[k]++;
             }
         }
 
-        for (int j_ = 0; j_ < 10; j_++)
+        for (int k = 0; k < 10; k++)
         {
-            if (LoadDataClassic.checkX[j_] < 10 && j_ != x)
+            if (LoadDataClassic.checkX[k] < 10 && k != x)
             {
-                LoadDataClassic.checkX[j_]++;
+                LoadDataClassic.checkX[k]++;
             }
         }
 
@@ -752,11 +752,11 @@ public class DragPrefabsSurvival : MonoBehaviour
         }
         LoadDataClassic.checkX[j] = 10;
 
-        for (int j_ = 0; j_ < 10; j_++)
+        for (int k = 0; k < 10; k++)
         {
-            if (LoadDataClassic.checkY[j_] < 10 && j_ != col)
+            if (LoadDataClassic.checkY[k] < 10 && k != col)
             {
-                LoadDataClassic.checkY[j_]++;
+                LoadDataClassic.checkY[k]++;
             }
         }
 
@@ -811,9 +811,9 @@ public class DragPrefabsSurvival : MonoBehaviour
     /// 10 * row + column. In the loops below, i is the column being scanned and j walks down the
     /// rows, except in the horizontal cases (I22, I32, I42, I51), which read row i.
     /// </summary>
-    bool CheckBlur(GameObject objAddnew)
+    bool CheckBlur(GameObject piece)
     {
-        switch (objAddnew.name)
+        switch (piece.name)
         {
             // A single cell is always reported as fitting, without looking at the board.
             case "I1":
@@ -1783,9 +1783,9 @@ public class DragPrefabsSurvival : MonoBehaviour
                 PlayerPrefs.SetInt("SaveToPost", 1);
             }
             PlayerPrefs.SetInt("bomb_end", PlayerPrefs.GetInt("bomb_end") + 1);
-            var param1 = new Dictionary<string, object>();
-            param1["highscore"] = PlayerPrefs.GetInt("HighScoreSurvival");
-            FB.LogAppEvent("bomb_end_" + PlayerPrefs.GetInt("bomb_end"), null, param1);
+            var param = new Dictionary<string, object>();
+            param["highscore"] = PlayerPrefs.GetInt("HighScoreSurvival");
+            FB.LogAppEvent("bomb_end_" + PlayerPrefs.GetInt("bomb_end"), null, param);
             PlayerPrefs.SetString("ScreenName", "GameOver");
             SceneManager.LoadScene("GameOver");
         }
@@ -1835,9 +1835,9 @@ public class DragPrefabsSurvival : MonoBehaviour
     /// </summary>
     void newScale(GameObject theGameObject, float newSizeX, float newSizeY)
     {
-        float theConstant = newSizeX / 720.0f;
-        float newSizeY_ = newSizeY / theConstant;
-        theGameObject.GetComponent<CanvasScaler>().referenceResolution = new Vector2(720.0f, newSizeY_);
+        float scaleRatio = newSizeX / 720.0f;
+        float newSizeYScaled = newSizeY / scaleRatio;
+        theGameObject.GetComponent<CanvasScaler>().referenceResolution = new Vector2(720.0f, newSizeYScaled);
     }
 
 }

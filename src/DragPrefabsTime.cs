@@ -745,14 +745,14 @@ public class DragPrefabsTime : MonoBehaviour
         for (int i = j; i < 100; i += 10)
         {
             string nameSlot = "X" + i;
-            Image imageSolt = GameObject.Find(nameSlot).GetComponent<Image>();
+            Image imageSlot = GameObject.Find(nameSlot).GetComponent<Image>();
             // Diamonds in the cleared column fly out from their cell. Each one spawns its own
             // jewelFly, and only the last one is kept in the field for the tween.
-            if (imageSolt.sprite == diamond_sprite)
+            if (imageSlot.sprite == diamond_sprite)
             {
                 jewelFly = Instantiate(jewelClone);
                 jewelFly.transform.localScale = Vector3.one;
-                jewelFly.GetComponent<RectTransform>().anchoredPosition = imageSolt.GetComponent<RectTransform>().anchoredPosition;
+                jewelFly.GetComponent<RectTransform>().anchoredPosition = imageSlot.GetComponent<RectTransform>().anchoredPosition;
                 eatGems++;
             }
 
@@ -909,9 +909,9 @@ public class DragPrefabsTime : MonoBehaviour
     }
 
     //Check blurry
-    private bool CheckBlur(GameObject objAddnew)
+    private bool CheckBlur(GameObject piece)
     {
-        switch (objAddnew.name)
+        switch (piece.name)
         {
             case "I1":
                 // A single cell is treated as always placeable.
@@ -1937,8 +1937,8 @@ public class DragPrefabsTime : MonoBehaviour
     // Fit the canvas reference resolution to the screen ratio
     private void newScale(GameObject theGameObject, float newSizeX, float newSizeY)
     {
-        float standx = newSizeX / 720;
-        float newSizeImy = newSizeY / standx;
-        theGameObject.GetComponent<CanvasScaler>().referenceResolution = new Vector2(720, newSizeImy);
+        float scaleRatio = newSizeX / 720;
+        float newSizeYScaled = newSizeY / scaleRatio;
+        theGameObject.GetComponent<CanvasScaler>().referenceResolution = new Vector2(720, newSizeYScaled);
     }
 }

@@ -629,11 +629,11 @@ public class dragPrefab : MonoBehaviour
                             // Random.Range with ints excludes the max, so every entry of listObj
                             // can be chosen.
                             objAddnew = listObj[Random.Range(0, listObj.Count)];
-                            string temp = objAddnew.transform.name;
+                            string prefabName = objAddnew.transform.name;
                             objAddnew = Instantiate(objAddnew, parentBlock);
                             // Instantiate adds "(Clone)" to the name. The name is restored because
                             // the drop switch and CheckBlur match on exact names.
-                            objAddnew.transform.name = temp;
+                            objAddnew.transform.name = prefabName;
                             objAddnew.transform.tag = "MovingItem" + i;
                             objAddnew.transform.localScale = new Vector3(7f, 7f, 1f);
                             // Spawns in the three slot centres. With scrW 720: 120, 360 and 600.
@@ -815,15 +815,15 @@ public class dragPrefab : MonoBehaviour
         // Steps by 10 to visit column j in every row: j, j+10, ..., j+90.
         for (int i = j; i < 100; i = i + 10)
         {
-            string rep = "X" + i;
-            Image temp = GameObject.Find(rep).GetComponent<Image>();
-            if (temp.sprite == gems_sprite)
+            string nameSlot = "X" + i;
+            Image imageSlot = GameObject.Find(nameSlot).GetComponent<Image>();
+            if (imageSlot.sprite == gems_sprite)
             {
                 GameObject jewelFlyClone = Instantiate(jewelClone);
                 jewelFlyClone.SetActive(true);
                 jewelFlyClone.transform.SetParent(transform);
                 jewelFlyClone.GetComponent<RectTransform>().anchoredPosition =
-                    temp.GetComponent<RectTransform>().anchoredPosition;
+                    imageSlot.GetComponent<RectTransform>().anchoredPosition;
                 jewelFlyClone.GetComponent<RectTransform>().localScale = Vector3.one;
                 jewelFlyClone.GetComponent<RectTransform>()
                     .DOAnchorPos(targetJewel, .5f).OnComplete(() =>
@@ -833,10 +833,10 @@ public class dragPrefab : MonoBehaviour
                 eatGems++;
             }
 
-            StartCoroutine(Wait(rep));
+            StartCoroutine(Wait(nameSlot));
             // The tag changes now, so fit checks see the cell as empty at once. The sprite reset
             // in Wait runs later.
-            GameObject.Find(rep).gameObject.transform.tag = "EmptySlot";
+            GameObject.Find(nameSlot).gameObject.transform.tag = "EmptySlot";
         }
 
         // 10 means all 10 cells of the column are empty again.
@@ -865,15 +865,15 @@ public class dragPrefab : MonoBehaviour
 
         for (int i = y; i < 100; i = i + 10)
         {
-            string rep = "X" + i;
-            Image temp = GameObject.Find(rep).GetComponent<Image>();
-            if (temp.sprite == gems_sprite)
+            string nameSlot = "X" + i;
+            Image imageSlot = GameObject.Find(nameSlot).GetComponent<Image>();
+            if (imageSlot.sprite == gems_sprite)
             {
                 GameObject jewelFlyClone = Instantiate(jewelClone);
                 jewelFlyClone.SetActive(true);
                 jewelFlyClone.transform.SetParent(transform);
                 jewelFlyClone.GetComponent<RectTransform>().anchoredPosition =
-                    temp.GetComponent<RectTransform>().anchoredPosition;
+                    imageSlot.GetComponent<RectTransform>().anchoredPosition;
                 jewelFlyClone.GetComponent<RectTransform>().localScale = Vector3.one;
                 jewelFlyClone.GetComponent<RectTransform>()
                     .DOAnchorPos(targetJewel, .5f).OnComplete(() =>
@@ -883,8 +883,8 @@ public class dragPrefab : MonoBehaviour
                 eatGems++;
             }
 
-            StartCoroutine(Wait(rep));
-            GameObject.Find(rep).gameObject.transform.tag = "EmptySlot";
+            StartCoroutine(Wait(nameSlot));
+            GameObject.Find(nameSlot).gameObject.transform.tag = "EmptySlot";
         }
 
         LoadDataClassic.checkY[y] = 10;
@@ -892,15 +892,15 @@ public class dragPrefab : MonoBehaviour
 
         for (int i = x * 10; i < (x + 1) * 10; i++)
         {
-            string rep = "X" + i;
-            Image temp = GameObject.Find(rep).GetComponent<Image>();
-            if (temp.sprite == gems_sprite)
+            string nameSlot = "X" + i;
+            Image imageSlot = GameObject.Find(nameSlot).GetComponent<Image>();
+            if (imageSlot.sprite == gems_sprite)
             {
                 GameObject jewelFlyClone = Instantiate(jewelClone);
                 jewelFlyClone.SetActive(true);
                 jewelFlyClone.transform.SetParent(transform);
                 jewelFlyClone.GetComponent<RectTransform>().anchoredPosition =
-                    temp.GetComponent<RectTransform>().anchoredPosition;
+                    imageSlot.GetComponent<RectTransform>().anchoredPosition;
                 jewelFlyClone.GetComponent<RectTransform>().localScale = Vector3.one;
                 jewelFlyClone.GetComponent<RectTransform>()
                     .DOAnchorPos(targetJewel, .5f).OnComplete(() =>
@@ -910,8 +910,8 @@ public class dragPrefab : MonoBehaviour
                 eatGems++;
             }
 
-            StartCoroutine(Wait(rep));
-            GameObject.Find(rep).gameObject.transform.tag = "EmptySlot";
+            StartCoroutine(Wait(nameSlot));
+            GameObject.Find(nameSlot).gameObject.transform.tag = "EmptySlot";
         }
 
         LoadDataClassic.checkX[x] = 10;
@@ -947,23 +947,23 @@ public class dragPrefab : MonoBehaviour
         // Cells j*10 to j*10+9 make up row j.
         for (int i = j * 10; i < (j + 1) * 10; i++)
         {
-            string rep = "X" + i;
-            Image temp = GameObject.Find(rep).GetComponent<Image>();
-            if (temp.sprite == gems_sprite)
+            string nameSlot = "X" + i;
+            Image imageSlot = GameObject.Find(nameSlot).GetComponent<Image>();
+            if (imageSlot.sprite == gems_sprite)
             {
                 GameObject jewelFlyClone = Instantiate(jewelClone);
                 jewelFlyClone.SetActive(true);
                 jewelFlyClone.transform.SetParent(transform);
                 jewelFlyClone.GetComponent<RectTransform>().anchoredPosition =
-                    temp.GetComponent<RectTransform>().anchoredPosition;
+                    imageSlot.GetComponent<RectTransform>().anchoredPosition;
                 jewelFlyClone.GetComponent<RectTransform>().localScale = Vector3.one;
                 jewelFlyClone.GetComponent<RectTransform>()
                     .DOAnchorPos(targetJewel, .5f).OnComplete(() => { Destroy(jewelFlyClone); });
                 eatGems++;
             }
 
-            StartCoroutine(Wait(rep));
-            GameObject.Find(rep).gameObject.transform.tag = "EmptySlot";
+            StartCoroutine(Wait(nameSlot));
+            GameObject.Find(nameSlot).gameObject.transform.tag = "EmptySlot";
         }
 
         LoadDataClassic.checkX[j] = 10;
@@ -1023,9 +1023,9 @@ public class dragPrefab : MonoBehaviour
     /// which CheckGameOver reads. Cells count as free only when tagged EmptySlot. A name with no
     /// case leaves checkBlur unchanged.
     /// </summary>
-    bool CheckBlur(GameObject objAddnew)
+    bool CheckBlur(GameObject piece)
     {
-        switch (objAddnew.name)
+        switch (piece.name)
         {
             case "I1":
                 // A single cell always fits as long as the game continues.
@@ -2193,8 +2193,8 @@ public class dragPrefab : MonoBehaviour
     /// </summary>
     private void newScale(GameObject theGameObject, float newSizeX, float newSizeY)
     {
-        float x = newSizeX / 720;
-        float y = newSizeY / x;
-        theGameObject.GetComponent<CanvasScaler>().referenceResolution = new Vector2(720, y);
+        float scaleRatio = newSizeX / 720;
+        float newSizeYScaled = newSizeY / scaleRatio;
+        theGameObject.GetComponent<CanvasScaler>().referenceResolution = new Vector2(720, newSizeYScaled);
     }
 }
